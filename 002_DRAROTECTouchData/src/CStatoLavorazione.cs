@@ -11,10 +11,11 @@ using DRAROTEC.Data;
 using DRAROTEC.Data.Text;
 using DRAROTEC.Cryptography;
 
-using DRAROTEC.Touch.Resources.Properties;
 
 namespace DRAROTEC.Touch.Data
 {
+    using DRAROTEC.Touch.Resources.Properties;
+
     public class CStatoLavorazione : TouchItemBase
     {
         #region Variabili Membro

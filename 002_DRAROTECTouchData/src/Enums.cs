@@ -186,4 +186,120 @@ namespace DRAROTEC.Touch.Data
 
         CarGest_Cruscotto = 8
     }
+
+    /// <summary>
+    /// Tipo di esecuzione di DbHandler.ExecSqlCmnd.
+    /// </summary>
+    public enum ExecSqlCmndTypes
+    {
+        /// <summary>
+        /// Restituisce il numero di righe interessate.
+        /// </summary>
+        ExecuteNonQuery = 0,
+
+        /// <summary>
+        /// Restituisce il valore scalare come intero.
+        /// </summary>
+        ExecuteScalar = 1
+    }
+
+    /// <summary>
+    /// Tipo di documento (documenti.doc_tipo).
+    /// </summary>
+    public enum DocTypes : byte
+    {
+        Consuntivo = 1
+    }
+
+    /// <summary>
+    /// Codici di mansione predefiniti (ore_badge.att_ope_badge_att_cod).
+    /// </summary>
+    public enum CodiciMansionePredefiniti : byte
+    {
+        /// <summary>
+        /// Ore lavorate per l'azienda, non legate a un documento.
+        /// </summary>
+        Azienda = 1
+    }
+
+    /// <summary>
+    /// Tipo di riga di corr_id (corr_type).
+    /// </summary>
+    public enum CorrTypes : byte
+    {
+        Associazione = 1
+    }
+
+    /// <summary>
+    /// Tipo di ciascun identificativo di corr_id (corr_type_id0/1/2). Zero vale "nessun filtro".
+    /// </summary>
+    public enum CorrIdTypes : byte
+    {
+        NessunaCorrispondenza = 0,
+        Terminale = 1,
+        Reparto = 2,
+        Operaio = 3,
+        Mansione = 4,
+        Lavorazione = 5,
+        Applicazione = 6,
+        MinimaAppVerCompatibileConOltreDb = 7
+    }
+
+    /// <summary>
+    /// Comando SQL costruito da DataUtility.GetCorrIdSqlCmd.
+    /// </summary>
+    public enum CorrIdSqlCmdTypes
+    {
+        Select = 0,
+        Delete = 1
+    }
+
+    /// <summary>
+    /// Tipi di associazione registrati in corr_id.
+    /// </summary>
+    public enum CorrAssociazioneTypes
+    {
+        TerminaliPerReparto = 0,
+        OperaiPerReparto = 1,
+        MansioniPerOperaioPerReparto = 2,
+        MansioniPerOperaio = 3,
+        LavoriPerOperaio = 4,
+        OperaiPerLavoro = 5,
+        OperaiPerTerminale = 6,
+        OperaiPerLavoroPerTerminale = 7,
+        MansioniPerOperaioPerTerminale = 8,
+        LavoriPerOperaioPerTerminale = 9,
+        TerminaliPerOperaioPerLavoro = 10,
+        AppVerAppNome = 11
+    }
+
+    /// <summary>
+    /// Causale di una timbratura (ore_badge.bad_causale). I valori sono i codici a due cifre
+    /// del tracciato Selesta: FineLavoro è 21.
+    /// </summary>
+    public enum CausaleTimbratura : byte
+    {
+        Entrata = 1,
+        InizioLavoro = 20,
+        FineLavoro = 21,
+        PausaLavoro = 22,
+        RipresaLavoro = 23,
+        LavorazioniTerminate = 24
+    }
+
+    /// <summary>
+    /// Causale delle ore di presenza.
+    /// </summary>
+    public enum CausaliOrePresenza
+    {
+        Lavoro = 0
+    }
+
+    /// <summary>
+    /// Tipo di calcolo di un documento (documenti.doc_tipo_calcolo).
+    /// </summary>
+    public enum CalcoloTypes : byte
+    {
+        DRAROTEC = 1
+    }
 }

@@ -503,7 +503,7 @@ namespace DRAROTEC.Touch.Data
                 {
                     sbDescrizione.Clear();
                     sbDescrizione.Append("Data Entrata ");
-                    if (PeriodoDataEntrata == PeriodoDataEntrataTypes.Personalizzato)
+                    if (PeriodoDataEntrata == PeriodoDataEntrataTypes.SceltaUtente)
                     {
                         sbDescrizione.Append("Dal ")
                                      .Append(DaDataEntrata.ToShortDateString(false))
@@ -526,7 +526,7 @@ namespace DRAROTEC.Touch.Data
                 {
                     sbDescrizione.Clear();
                     sbDescrizione.Append("Data Prevista Cons. ");
-                    if (PeriodoDataPrevistaConsegna == PeriodoDataConsegnaTypes.Personalizzato)
+                    if (PeriodoDataPrevistaConsegna == PeriodoDataConsegnaTypes.SceltaUtente)
                     {
                         sbDescrizione.Append("Dal ")
                                      .Append(DaDataPrevistaConsegna.ToShortDateString(false))
@@ -813,7 +813,7 @@ namespace DRAROTEC.Touch.Data
             if (IsEnabledDataEntrataFilter)
             {
                 sbClausola.Clear();
-                if (PeriodoDataEntrata == PeriodoDataEntrataTypes.Personalizzato)
+                if (PeriodoDataEntrata == PeriodoDataEntrataTypes.SceltaUtente)
                 {
                     // With either end missing the custom range adds no condition at all.
                     if (DaDataEntrata.HasValue && ADataEntrata.HasValue)
@@ -904,7 +904,7 @@ namespace DRAROTEC.Touch.Data
             if (IsEnabledDataPrevistaConsegnaFilter)
             {
                 sbClausola.Clear();
-                if (PeriodoDataPrevistaConsegna == PeriodoDataConsegnaTypes.Personalizzato)
+                if (PeriodoDataPrevistaConsegna == PeriodoDataConsegnaTypes.SceltaUtente)
                 {
                     // With either end missing the custom range adds no condition at all.
                     if (DaDataPrevistaConsegna.HasValue && ADataPrevistaConsegna.HasValue)

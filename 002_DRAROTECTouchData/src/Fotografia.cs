@@ -5,7 +5,6 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Text;
-using DRAROTEC.Touch.Resources.Properties;
 using DRAROTEC.Data;
 using DRAROTEC.Media.Imaging;
 
@@ -14,6 +13,8 @@ using System.Threading.Tasks;
 
 namespace DRAROTEC.Touch.Data
 {
+    using DRAROTEC.Touch.Resources.Properties;
+
     /// <summary>
     /// One photo of a repair case. On top of the image metadata inherited from ImageData, it keeps
     /// the stored row fields. It builds the insert and update parameter lists and the SQL text that

@@ -3,11 +3,12 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Text;
-using DRAROTEC.Touch.Resources.Properties;
 using DRAROTEC.Touch.Resources.Objects;
 
 namespace DRAROTEC.Touch.Data
 {
+    using DRAROTEC.Touch.Resources.Properties;
+
     /// <summary>
     /// The photos of one case, observable so bindings follow additions and removals.
     /// </summary>

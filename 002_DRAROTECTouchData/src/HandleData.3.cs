@@ -23,15 +23,13 @@ namespace DRAROTEC.Touch.Data
             var strCommandEXE = "SQLCMD.exe";
 
             var dirApp = Directory.GetParent(Assembly.GetExecutingAssembly().Location);
-            var sbDirInputSQL = new StringBuilder(dirApp.FullName);
-            sbDirInputSQL.Append("\\").Append(Resources.APPSTR_SCRIPT_EXPORT_SELESTA);
+            var sbDirInputSQL = new StringBuilder(Path.Combine(dirApp.FullName, Resources.APPSTR_SCRIPT_EXPORT_SELESTA));
 
             // An empty output path falls back to the default file name in the application folder;
             // a null path throws here instead.
             if (strOutputFileFullPathName.Length == 0)
             {
-                var sbDirOutputSQL = new StringBuilder(dirApp.FullName);
-                sbDirOutputSQL.Append("\\").Append(Resources.APPSTR_SELESTA_DEF_FILENAME);
+                var sbDirOutputSQL = new StringBuilder(Path.Combine(dirApp.FullName, Resources.APPSTR_SELESTA_DEF_FILENAME));
                 strOutputFileFullPathName = sbDirOutputSQL.ToString();
             }
 

@@ -5,13 +5,14 @@ using System.Data.SqlClient;
 using System.Data.Common;
 using DRAROTEC.Common.Sys;
 using DRAROTEC.Touch.Managers;
-using DRAROTEC.Touch.Resources.Properties;
 using DRAROTEC.Windows;
 using DRAROTEC.Data;
 using DRAROTEC.Touch.Data;
 
 namespace DRAROTEC.Touch.Data
 {
+    using DRAROTEC.Touch.Resources.Properties;
+
     /// <summary>
     /// Holds who has a database lock, filled from one reader row by GetData, and turns it into text
     /// for the user.

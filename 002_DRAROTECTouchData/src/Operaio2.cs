@@ -15,12 +15,13 @@ using DRAROTEC.Media.Imaging;
 using DRAROTEC.Windows;
 
 using DRAROTEC.Touch.Managers;
-using DRAROTEC.Touch.Resources.Properties;
 #endregion
 
 
 namespace DRAROTEC.Touch.Data
 {
+ using DRAROTEC.Touch.Resources.Properties;
+
  public class Operaio2 : TouchItemBase
  {
   #region MEMBERS

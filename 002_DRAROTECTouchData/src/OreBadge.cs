@@ -7,10 +7,11 @@ using System.Data.Common;
 using DRAROTEC.Common.Sys;
 using DRAROTEC.Data;
 using DRAROTEC.Common;
-using DRAROTEC.Touch.Resources.Properties;
 
 namespace DRAROTEC.Touch.Data
 {
+	using DRAROTEC.Touch.Resources.Properties;
+
 	/// <summary>
 	/// Observable list of badge entries for WPF binding.
 	/// </summary>

@@ -228,28 +228,28 @@ namespace DRAROTEC.Touch.Data
             try
             {
                 // CodRep 
-                if (DataExtensionMethods.IsValidColumn(DATAREADER, "rep_cod", out iOrdinalPos, true))
+                if (DRAROTEC.Data.DataExtensionMethods.IsValidColumn(DATAREADER, "rep_cod", out iOrdinalPos, true))
                 {
                     rep_cod = DATAREADER.GetInt32(iOrdinalPos);
                 }
                 // Descrizione del Reparto
-                if (DataExtensionMethods.IsValidColumn(DATAREADER, "rep_descr", out iOrdinalPos, true))
+                if (DRAROTEC.Data.DataExtensionMethods.IsValidColumn(DATAREADER, "rep_descr", out iOrdinalPos, true))
                 {
                     rep_descr = DATAREADER.GetString(iOrdinalPos);
                     ItemDescr = rep_descr;
                 }
                 // Indica se è il REPARTO di default
-                if (DataExtensionMethods.IsValidColumn(DATAREADER, "rep_is_default", out iOrdinalPos, true))
+                if (DRAROTEC.Data.DataExtensionMethods.IsValidColumn(DATAREADER, "rep_is_default", out iOrdinalPos, true))
                 {
                     rep_is_default = DATAREADER.GetBoolean(iOrdinalPos);
                 }
                 //  
-                if (DataExtensionMethods.IsValidColumn(DATAREADER, "rep_order_number", out iOrdinalPos, true))
+                if (DRAROTEC.Data.DataExtensionMethods.IsValidColumn(DATAREADER, "rep_order_number", out iOrdinalPos, true))
                 {
                     RepOrderNumber4GivenTipologiaLav = DATAREADER.GetByte(iOrdinalPos);
                 }
                 //
-                DataExtensionMethods.IsValidColumn(DATAREADER, "rep_row_ver", out iOrdinalPos, true);
+                DRAROTEC.Data.DataExtensionMethods.IsValidColumn(DATAREADER, "rep_row_ver", out iOrdinalPos, true);
 
                 bRes = true;
             }
@@ -409,21 +409,21 @@ namespace DRAROTEC.Touch.Data
             try
             {
                 // TipoLav Cod 
-                if (DataExtensionMethods.IsValidColumn(DATAREADER, "tla_cod", out iOrdinalPos, true))
+                if (DRAROTEC.Data.DataExtensionMethods.IsValidColumn(DATAREADER, "tla_cod", out iOrdinalPos, true))
                 {
                     tla_cod = DATAREADER.GetInt32(iOrdinalPos);
                 }
                 // CodRep 
-                if (DataExtensionMethods.IsValidColumn(DATAREADER, "rep_cod", out iOrdinalPos, true))
+                if (DRAROTEC.Data.DataExtensionMethods.IsValidColumn(DATAREADER, "rep_cod", out iOrdinalPos, true))
                 {
                     rep_cod = DATAREADER.GetInt32(iOrdinalPos);
                 }
                 //
-                if (DataExtensionMethods.IsValidColumn(DATAREADER, "rep_order_number", out iOrdinalPos, true))
+                if (DRAROTEC.Data.DataExtensionMethods.IsValidColumn(DATAREADER, "rep_order_number", out iOrdinalPos, true))
                 {
                     rep_order_number = DATAREADER.GetByte(iOrdinalPos);
                 }
-                if (DataExtensionMethods.IsValidColumn(DATAREADER, "rep_cod_next", out iOrdinalPos, true))
+                if (DRAROTEC.Data.DataExtensionMethods.IsValidColumn(DATAREADER, "rep_cod_next", out iOrdinalPos, true))
                 {
                     // GetInt32 on a NULL column throws, so the query must give rep_cod_next a
                     // non-null value, for example 0.

@@ -72,13 +72,13 @@ namespace DRAROTEC.Touch.Data
         bool    tla_is_default    { get; set; }
         //
         bool    m_bHaCorrispondenze { get; set; }
-        Reparti m_RepartiPerTipologiaLav;
+        RepartiPerTipologiaLav m_RepartiPerTipologiaLav;
 
         #region Constructor
         public TipologiaLav(bool bLoadImage)
         {
             m_bHaCorrispondenze = false;
-            m_RepartiPerTipologiaLav  = new Reparti();
+            m_RepartiPerTipologiaLav  = new RepartiPerTipologiaLav();
             //
             tla_cod = 0;
             tla_descr = "";
@@ -142,7 +142,7 @@ namespace DRAROTEC.Touch.Data
             }
         }
         //
-        public Reparti RepartiPerTipologiaLav { get { return m_RepartiPerTipologiaLav; } set { m_RepartiPerTipologiaLav = value; } }
+        public RepartiPerTipologiaLav RepartiPerTipologiaLav { get { return m_RepartiPerTipologiaLav; } set { m_RepartiPerTipologiaLav = value; } }
         #endregion
 
         #region Methods
@@ -212,23 +212,23 @@ namespace DRAROTEC.Touch.Data
             try
             {
                 // TipoLav Cod 
-                if (DataExtensionMethods.IsValidColumn(DATAREADER, "tla_cod", out iOrdinalPos, false))
+                if (DRAROTEC.Data.DataExtensionMethods.IsValidColumn(DATAREADER, "tla_cod", out iOrdinalPos, false))
                 {
                     tla_cod = DATAREADER.GetInt32(iOrdinalPos);
                 }
                 // Descrizione del TipoLav
-                if (DataExtensionMethods.IsValidColumn(DATAREADER, "tla_descr", out iOrdinalPos, false))
+                if (DRAROTEC.Data.DataExtensionMethods.IsValidColumn(DATAREADER, "tla_descr", out iOrdinalPos, false))
                 {
                     tla_descr = DATAREADER.GetString(iOrdinalPos);
                     ItemDescr = tla_descr;
                 }
                 // Indica se è il TipoLav di default
-                if (DataExtensionMethods.IsValidColumn(DATAREADER, "tla_is_default", out iOrdinalPos, true))
+                if (DRAROTEC.Data.DataExtensionMethods.IsValidColumn(DATAREADER, "tla_is_default", out iOrdinalPos, true))
                 {
                     tla_is_default = DATAREADER.GetBoolean(iOrdinalPos);
                 }
                 //
-                DataExtensionMethods.IsValidColumn(DATAREADER, "tla_row_ver", out iOrdinalPos, false);
+                DRAROTEC.Data.DataExtensionMethods.IsValidColumn(DATAREADER, "tla_row_ver", out iOrdinalPos, false);
 
                 bRes = true;
             }

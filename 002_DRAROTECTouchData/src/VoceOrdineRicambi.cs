@@ -654,7 +654,7 @@ namespace DRAROTEC.Touch.Data
 				WHERE	vocord_cod = {2}
 					AND	ordini.ord_cod = {3}
 					AND	ordini.ord_row_ver = {4}
-			", this.vocord_stato, DataExtensionMethods.ToIso8601BasicFormatDateString(this.vocord_data_effettiva_cons, true), this.vocord_cod, this.ord_cod, ord_row_ver.ToInt32());
+			", this.vocord_stato, DRAROTEC.Data.DataExtensionMethods.ToIso8601BasicFormatDateString(this.vocord_data_effettiva_cons, true), this.vocord_cod, this.ord_cod, ord_row_ver.ToInt32());
 			return sqlNonQueryCommand;
 		}
 	}

@@ -6,10 +6,11 @@ using System.Text;
 using DRAROTEC.Common.Sys;
 using DRAROTEC.Data;
 
-using DRAROTEC.Touch.Resources.Properties;
 
 namespace DRAROTEC.Touch.Data
 {
+    using DRAROTEC.Touch.Resources.Properties;
+
     #region OraPresenza
     /// <summary>
     /// Classe rappresentante le timbrature dell'operaio

@@ -228,7 +228,7 @@ namespace DRAROTEC.Touch.Data.Utility
         public static bool RegistraFineLavoroExport(string strFullPathFileName, byte byIdTerminale, int iOpeCod, Commessa CommessaInLav, StringBuilder sbRes)
         {
             var strCausale = "21"; //Fine Lavoro
-            var strTimbratura = DataExtensionMethods.ToIso8601BasicFormatFullString(DateTime.Now, false);
+            var strTimbratura = DRAROTEC.Data.DataExtensionMethods.ToIso8601BasicFormatFullString(DateTime.Now, false);
             // Six digits, left-padded with zeros. A document number above 999999 gives seven
             // digits and fails the length check in WriteSelestaRec.
             var strLavCodice = CommessaInLav.SchedaLavori.DocNumero.ToString("D6");
@@ -242,7 +242,7 @@ namespace DRAROTEC.Touch.Data.Utility
             // The enum value is written as two digits, so only values from 0 to 99 fit the record
             // layout.
             string strCausale = Convert.ToByte(CAUSALE).ToString("D2");
-            string strTimbratura = DataExtensionMethods.ToIso8601BasicFormatFullString(dtTimbratura, false);
+            string strTimbratura = DRAROTEC.Data.DataExtensionMethods.ToIso8601BasicFormatFullString(dtTimbratura, false);
             string strLavCodice = "000000";
             string strMansCodice = "00";
 
@@ -264,7 +264,7 @@ namespace DRAROTEC.Touch.Data.Utility
         /// <summary>
         /// Appends one 34-character, all-digit record per line: terminal (2), worker (8),
         /// timestamp, "00", reason (2), job (6), task (2). The length check implies that the
-        /// timestamp is 14 characters. The file and its folder are created when missing.
+        /// timestamp is 12 characters (yyyyMMddHHmm). The file and its folder are created when missing.
         /// </summary>
         private static bool WriteSelestaRec(string strFullPathFileName, byte byIdTerminale,  int iOpeCod, string strCausale, string strTimbratura, string strLavCodice, string strMansCodice
                                                             , StringBuilder sbResMsg)

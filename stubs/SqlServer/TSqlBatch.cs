@@ -1,0 +1,666 @@
+// Stand-in for SQL Server (System.Data.SqlClient) over SQLite: a small T-SQL batch interpreter. It
+// splits a batch into statements, runs the control flow itself (IF/ELSE, BEGIN..END, TRY/CATCH,
+// RAISERROR, variables, cursors, stored procedures) and hands every other statement, rewritten, to SQLite.
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Microsoft.Data.Sqlite;
+
+namespace System.Data.SqlClient
+{
+    /// <summary>A cursor declared on a connection. FETCH locks the fetched row of the first table of its query.</summary>
+    internal sealed class SqlCursor
+    {
+        public string Name;
+        public List<Token> Query;
+        public bool IsOpen;
+        public ResultSet Rows;             // the rowid of the locked table is column 0 when LockTable is set
+        public string LockFile, LockTable;
+        public int Position = -1;
+        public readonly List<string> Held = new List<string>();
+
+        public void ReleaseLocks(SqlConnection owner)
+        {
+            foreach (string key in Held) RowLockRegistry.Release(key, owner);
+            Held.Clear();
+        }
+    }
+
+    internal sealed class TSqlBatch : IRewriteContext
+    {
+        /// <summary>Set SQLSERVER_STANDIN_TRACE=1 to see every statement handed to SQLite on stderr.</summary>
+        static readonly bool Trace = Environment.GetEnvironmentVariable("SQLSERVER_STANDIN_TRACE") == "1";
+
+        readonly SqlConnection conn;
+        readonly int timeout;
+        readonly Dictionary<string, object> vars = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
+        bool noCount, returned;
+        int returnValue;
+
+        public TSqlBatch(SqlConnection conn, int timeout)
+        {
+            this.conn = conn;
+            this.timeout = timeout;
+        }
+
+        /// <summary>The result sets, one for each statement that returns rows.</summary>
+        public readonly List<ResultSet> Results = new List<ResultSet>();
+        /// <summary>Rows changed by INSERT, UPDATE and DELETE; -1 when none of them ran.</summary>
+        public int RowsAffected = -1;
+        public object Identity { get; private set; }
+        public int FetchStatus { get; private set; } = -1;
+        public string SchemaOf(string db) => conn.SchemaOf(db);
+
+        // ---------------------------------------------------------------- entry points
+
+        public void RunText(string text, SqlParameterCollection parameters)
+        {
+            foreach (SqlParameter p in parameters)
+                if (p.Direction != ParameterDirection.ReturnValue) vars[VarName(p.ParameterName)] = p.SqliteValue;
+            conn.RefreshSysDatabases();
+            List<Token> tokens = TSqlTokenizer.Tokenize(text);
+            if (IsCreateProcedure(tokens)) CreateProcedure(text, tokens);
+            else Execute(new Parser(tokens).ParseBatch());
+            CopyOutputs(parameters);
+        }
+
+        public void RunProcedure(string commandText, SqlParameterCollection parameters)
+        {
+            conn.RefreshSysDatabases();
+            string name = TSqlTokenizer.Tokenize(commandText).Last(k => k.IsIdentifier).Name;
+            string paramText, body;
+            using (var c = conn.NewCommand("SELECT params, body FROM __procedures WHERE name = @n"))
+            {
+                c.Parameters.AddWithValue("@n", name);
+                try
+                {
+                    using (var r = c.ExecuteReader())
+                    {
+                        if (!r.Read()) throw new SqlException("Could not find stored procedure '" + name + "'.", 2812);
+                        paramText = r.GetString(0);
+                        body = r.GetString(1);
+                    }
+                }
+                catch (SqliteException) { throw new SqlException("Could not find stored procedure '" + name + "'.", 2812); }
+            }
+
+            var declared = ProcedureParameters(paramText);
+            foreach (SqlParameter p in parameters)
+                if (p.Direction != ParameterDirection.ReturnValue && !declared.Any(d => d.Name.Equals(VarName(p.ParameterName), StringComparison.OrdinalIgnoreCase)))
+                    throw new SqlException(p.ParameterName + " is not a parameter for procedure " + name + ".", 8145);
+            foreach (var d in declared)
+            {
+                SqlParameter p = parameters.Cast<SqlParameter>().FirstOrDefault(x => x.Direction != ParameterDirection.ReturnValue
+                                                                                   && VarName(x.ParameterName).Equals(d.Name, StringComparison.OrdinalIgnoreCase));
+                if (p != null) vars[d.Name] = p.SqliteValue;
+                else if (d.Default != null) vars[d.Name] = Scalar(d.Default);
+                else throw new SqlException("Procedure or function '" + name + "' expects parameter '" + d.Name + "', which was not supplied.", 201);
+            }
+            Execute(new Parser(TSqlTokenizer.Tokenize(body)).ParseBatch());
+            foreach (var d in declared)
+                if (!d.IsOutput) vars.Remove(d.Name); // only OUTPUT parameters hand a value back
+            CopyOutputs(parameters);
+        }
+
+        static string VarName(string name) => name.StartsWith("@") ? name : "@" + name;
+
+        void CopyOutputs(SqlParameterCollection parameters)
+        {
+            foreach (SqlParameter p in parameters)
+            {
+                if (p.Direction == ParameterDirection.ReturnValue) p.Value = returnValue;
+                else if (p.Direction != ParameterDirection.Input && vars.TryGetValue(VarName(p.ParameterName), out object v))
+                    p.Value = p.HasType ? SqlValues.ToParameterType(v, p.SqlDbType) : v;
+            }
+        }
+
+        // ---------------------------------------------------------------- stored procedures
+
+        sealed class ProcParam { public string Name; public List<Token> Default; public bool IsOutput; }
+
+        static bool IsCreateProcedure(List<Token> t) =>
+            t.Count > 3 && ((t[0].Is("CREATE") && (t[1].IsAny("PROC", "PROCEDURE") || (t[1].Is("OR") && t[2].Is("ALTER") && t[3].IsAny("PROC", "PROCEDURE"))))
+                            || (t[0].Is("ALTER") && t[1].IsAny("PROC", "PROCEDURE")));
+
+        /// <summary>CREATE [OR ALTER] | ALTER PROCEDURE name params AS body: stores the text of the parameters and of the body.</summary>
+        void CreateProcedure(string text, List<Token> t)
+        {
+            bool replace = t[0].Is("ALTER") || t[1].Is("OR");
+            int p = t[1].Is("OR") ? 4 : 2;
+            string name = t[p].Name;
+            while (p + 2 < t.Count && t[p + 1].IsSymbol(".")) { p += 2; name = t[p].Name; }
+            p++;
+            int asAt = TSqlRewriter.FindTopLevel(t, "AS", p);
+            if (asAt < 0) throw new SqlException("Incorrect syntax: CREATE PROCEDURE needs AS.", 102);
+            string parameters = p < asAt ? text.Substring(t[p].Pos, t[asAt].Pos - t[p].Pos) : "";
+            string body = text.Substring(t[asAt].Pos + 2);
+
+            conn.Exec("CREATE TABLE IF NOT EXISTS __procedures (name nvarchar PRIMARY KEY COLLATE NOCASE, params nvarchar, body nvarchar)");
+            if (!replace)
+                using (var c = conn.NewCommand("SELECT COUNT(*) FROM __procedures WHERE name = @n"))
+                {
+                    c.Parameters.AddWithValue("@n", name);
+                    if (Convert.ToInt64(c.ExecuteScalar()) > 0)
+                        throw new SqlException("There is already an object named '" + name + "' in the database.", 2714);
+                }
+            conn.Exec("INSERT OR REPLACE INTO __procedures (name, params, body) VALUES (@n, @p, @b)", ("@n", name), ("@p", parameters), ("@b", body));
+        }
+
+        static List<ProcParam> ProcedureParameters(string text)
+        {
+            List<Token> t = TSqlTokenizer.Tokenize(text);
+            if (t.Count > 0 && t[0].IsSymbol("(") && TSqlTokenizer.MatchParen(t, 0) == t.Count - 1) t = t.GetRange(1, t.Count - 2);
+            var list = new List<ProcParam>();
+            foreach (List<Token> part in TSqlTokenizer.SplitCommas(t, 0, t.Count))
+            {
+                if (part.Count == 0) continue;
+                int eq = part.FindIndex(k => k.IsSymbol("="));
+                int flag = part.FindIndex(k => k.IsAny("OUTPUT", "OUT", "READONLY"));
+                int end = flag > eq ? flag : part.Count;
+                list.Add(new ProcParam
+                {
+                    Name = part[0].Text,
+                    Default = eq >= 0 ? part.GetRange(eq + 1, end - eq - 1) : null,
+                    IsOutput = part.Any(k => k.IsAny("OUTPUT", "OUT")),
+                });
+            }
+            return list;
+        }
+
+        void DropProcedure(List<Token> t)
+        {
+            bool ifExists = t.Count > 3 && t[2].Is("IF");
+            string name = t.Last(k => k.IsIdentifier).Name;
+            int n = 0;
+            try
+            {
+                using (var c = conn.NewCommand("DELETE FROM __procedures WHERE name = @n"))
+                {
+                    c.Parameters.AddWithValue("@n", name);
+                    n = c.ExecuteNonQuery();
+                }
+            }
+            catch (SqliteException) { }
+            if (n == 0 && !ifExists)
+                throw new SqlException("Cannot drop the procedure '" + name + "', because it does not exist or you do not have permission.", 3701);
+        }
+
+        // ---------------------------------------------------------------- parsing
+
+        abstract class Node { }
+        sealed class Stmt : Node { public List<Token> Tokens; }
+        sealed class Block : Node { public readonly List<Node> Items = new List<Node>(); }
+        sealed class IfNode : Node { public List<Token> Condition; public Node Then, Else; }
+        sealed class TryNode : Node { public Block Try, Catch; }
+
+        /// <summary>Splits the tokens into statements and groups them into blocks. A statement ends at ';' or,
+        /// outside parentheses and CASE..END, where the next one begins: IF, ELSE, BEGIN, END, RAISERROR,
+        /// THROW, OPEN, FETCH, CLOSE, DEALLOCATE, DECLARE, RETURN, PRINT, SET @var, SET option, and the
+        /// statement words CREATE, INSERT, UPDATE, DELETE, DROP, ALTER, TRUNCATE, SELECT where they cannot
+        /// continue the statement before.</summary>
+        sealed class Parser
+        {
+            readonly List<Token> t;
+            int p;
+
+            public Parser(List<Token> tokens) { t = tokens; }
+
+            public Block ParseBatch()
+            {
+                var b = new Block();
+                while (SkipSemicolons()) b.Items.Add(ParseStatement());
+                return b;
+            }
+
+            bool SkipSemicolons()
+            {
+                while (p < t.Count && t[p].IsSymbol(";")) p++;
+                return p < t.Count;
+            }
+
+            bool PeekIs(int k, string word) => p + k < t.Count && t[p + k].Is(word);
+
+            static SqlException Syntax(string near) => new SqlException("Incorrect syntax near '" + near + "'.", 102);
+
+            Node ParseStatement()
+            {
+                Token k = t[p];
+                if (k.Is("IF"))
+                {
+                    p++;
+                    var node = new IfNode { Condition = ReadCondition() };
+                    if (node.Condition.Count == 0 || !SkipSemicolons()) throw Syntax("IF");
+                    node.Then = ParseStatement();
+                    if (SkipSemicolons() && t[p].Is("ELSE"))
+                    {
+                        p++;
+                        if (!SkipSemicolons()) throw Syntax("ELSE");
+                        node.Else = ParseStatement();
+                    }
+                    return node;
+                }
+                if (k.Is("BEGIN"))
+                {
+                    if (PeekIs(1, "TRY"))
+                    {
+                        p += 2;
+                        var node = new TryNode { Try = ParseBlock("TRY") };
+                        if (!(SkipSemicolons() && PeekIs(0, "BEGIN") && PeekIs(1, "CATCH"))) throw Syntax("END TRY");
+                        p += 2;
+                        node.Catch = ParseBlock("CATCH");
+                        return node;
+                    }
+                    p++;
+                    return ParseBlock(null);
+                }
+                if (k.IsAny("END", "ELSE")) throw Syntax(k.Text);
+                return new Stmt { Tokens = ReadSimple() };
+            }
+
+            Block ParseBlock(string closer)
+            {
+                var b = new Block();
+                while (true)
+                {
+                    if (!SkipSemicolons()) throw new SqlException("Incorrect syntax: END " + closer + " expected.", 102);
+                    if (t[p].Is("END") && (closer == null || PeekIs(1, closer)))
+                    {
+                        p += closer == null ? 1 : 2;
+                        return b;
+                    }
+                    b.Items.Add(ParseStatement());
+                }
+            }
+
+            static readonly string[] ConditionEnd =
+            {
+                "BEGIN", "SELECT", "INSERT", "UPDATE", "DELETE", "SET", "IF", "RAISERROR", "THROW", "DECLARE", "OPEN", "CLOSE",
+                "FETCH", "DEALLOCATE", "RETURN", "PRINT", "EXEC", "EXECUTE", "CREATE", "DROP", "ALTER", "TRUNCATE",
+            };
+
+            /// <summary>The condition of IF: up to the first statement keyword outside parentheses.</summary>
+            List<Token> ReadCondition()
+            {
+                var list = new List<Token>();
+                int depth = 0, cases = 0;
+                for (; p < t.Count; p++)
+                {
+                    Token k = t[p];
+                    if (depth == 0 && cases == 0 && list.Count > 0 && (k.IsSymbol(";") || k.IsAny(ConditionEnd))) break;
+                    Track(k, ref depth, ref cases);
+                    list.Add(k);
+                }
+                return list;
+            }
+
+            List<Token> ReadSimple()
+            {
+                var list = new List<Token>();
+                int depth = 0, cases = 0;
+                for (; p < t.Count; p++)
+                {
+                    Token k = t[p];
+                    if (list.Count > 0 && depth == 0 && cases == 0)
+                    {
+                        if (k.IsSymbol(";")) { p++; break; }
+                        if (StartsStatement(list, k)) break;
+                    }
+                    Track(k, ref depth, ref cases);
+                    list.Add(k);
+                }
+                return list;
+            }
+
+            static void Track(Token k, ref int depth, ref int cases)
+            {
+                if (k.IsSymbol("(")) depth++;
+                else if (k.IsSymbol(")")) depth--;
+                else if (k.Is("CASE")) cases++;
+                else if (k.Is("END") && cases > 0) cases--;
+            }
+
+            /// <summary>Whether <paramref name="k"/>, outside parentheses, begins a new statement after those in <paramref name="list"/>.</summary>
+            bool StartsStatement(List<Token> list, Token k)
+            {
+                Token first = list[0], prev = list[list.Count - 1];
+                if (k.Is("IF")) return !prev.IsAny("TABLE", "VIEW", "INDEX", "TRIGGER", "PROCEDURE", "PROC", "DATABASE", "FUNCTION");
+                if (k.Is("SET"))
+                    return (p + 1 < t.Count && t[p + 1].IsVariable) || (!first.Is("UPDATE") && !prev.IsAny("DELETE", "UPDATE"));
+                if (k.Is("FETCH")) return !prev.IsAny("ROWS", "ROW");
+                if (k.IsAny("ELSE", "END", "BEGIN", "RAISERROR", "THROW", "OPEN", "CLOSE", "DEALLOCATE", "DECLARE", "RETURN", "PRINT", "CREATE", "TRUNCATE"))
+                    return true;
+                // T-SQL needs no separator between statements either: INSERT ... VALUES (..) SELECT SCOPE_IDENTITY()
+                if (first.Is("WITH")) return false;
+                if (k.IsAny("INSERT", "UPDATE", "DELETE")) return !prev.IsAny("ON", "FOR", "AFTER", "BEFORE", "OF", "INSTEAD", ",");
+                if (k.Is("DROP")) return !first.Is("ALTER");
+                if (k.Is("ALTER")) return !prev.Is("OR") && !first.Is("ALTER");
+                if (k.Is("SELECT"))
+                    return !prev.IsAny("UNION", "ALL", "EXCEPT", "INTERSECT", "AS", "FOR")
+                           && (!first.Is("INSERT") || list.Any(x => x.Is("VALUES")));
+                return false;
+            }
+        }
+
+        // ---------------------------------------------------------------- execution
+
+        void Execute(Node node)
+        {
+            if (returned) return;
+            switch (node)
+            {
+                case Block b:
+                    foreach (Node n in b.Items)
+                    {
+                        Execute(n);
+                        if (returned) return;
+                    }
+                    break;
+                case IfNode f:
+                    if (Condition(f.Condition)) Execute(f.Then);
+                    else if (f.Else != null) Execute(f.Else);
+                    break;
+                case TryNode tc:
+                    try { Execute(tc.Try); }
+                    catch (SqlException e)
+                    {
+                        SqlException outer = conn.CurrentError;
+                        conn.CurrentError = e;
+                        try { Execute(tc.Catch); }
+                        finally { conn.CurrentError = outer; }
+                    }
+                    break;
+                case Stmt s:
+                    Statement(s.Tokens);
+                    break;
+            }
+        }
+
+        void Statement(List<Token> t)
+        {
+            Token w = t[0], w1 = t.Count > 1 ? t[1] : null;
+            if (w.Is("DECLARE"))
+            {
+                if (t.Count > 2 && !w1.IsVariable && t.Take(5).Any(k => k.Is("CURSOR"))) DeclareCursor(t);
+                else DeclareVariables(t);
+            }
+            else if (w.Is("SET"))
+            {
+                if (w1 != null && w1.IsVariable) SetVariable(t);
+                else if (w1 != null && w1.Is("NOCOUNT")) noCount = t.Count > 2 && t[2].Is("ON");
+                // SET LOCK_TIMEOUT and the other options are accepted and ignored
+            }
+            else if (w.Is("OPEN")) OpenCursor(CursorName(t, 1));
+            else if (w.Is("FETCH")) Fetch(t);
+            else if (w.Is("CLOSE")) CloseCursor(CursorName(t, 1));
+            else if (w.Is("DEALLOCATE")) Deallocate(CursorName(t, 1));
+            else if (w.Is("RAISERROR")) RaiseError(t);
+            else if (w.Is("THROW")) Throw(t);
+            else if (w.Is("RETURN"))
+            {
+                returnValue = t.Count > 1 ? Convert.ToInt32(Scalar(t.GetRange(1, t.Count - 1))) : 0;
+                returned = true;
+            }
+            else if (w.Is("PRINT")) { }
+            else if (w.Is("CREATE") && w1 != null && w1.Is("DATABASE")) conn.CreateDatabase(t[2].Name);
+            else if (w.Is("DROP") && w1 != null && w1.Is("DATABASE")) conn.DropDatabase(t[t.Count - 1].Name);
+            else if (w.Is("DROP") && w1 != null && w1.IsAny("PROC", "PROCEDURE")) DropProcedure(t);
+            else if (w.IsAny("CREATE", "ALTER") && w1 != null && w1.IsAny("PROC", "PROCEDURE"))
+                throw new SqlException("'CREATE/ALTER PROCEDURE' must be the first statement in a query batch.", 111);
+            else if (w.Is("SELECT") && t.Count > 2 && w1.IsVariable && t[2].IsSymbol("=")) SelectAssign(t);
+            else Run(t, true);
+        }
+
+        /// <summary>Runs one plain statement on SQLite; keeps its rows as a result set when asked.</summary>
+        ResultSet Run(List<Token> statement, bool keep)
+        {
+            ResultSet last = null;
+            bool dml = statement[0].IsAny("INSERT", "UPDATE", "DELETE");
+            foreach (string sql in TSqlRewriter.Rewrite(statement, this))
+            {
+                if (Trace) Console.Error.WriteLine("[SqlServer stand-in] " + sql);
+                using (SqliteCommand c = conn.NewCommand(sql, timeout))
+                {
+                    foreach (Token k in statement)
+                        if (k.IsVariable && !c.Parameters.Contains(k.Text))
+                        {
+                            if (!vars.TryGetValue(k.Text, out object v))
+                                throw new SqlException("Must declare the scalar variable \"" + k.Text + "\".", 137);
+                            c.Parameters.AddWithValue(k.Text, SqlValues.ToSqlite(v));
+                        }
+                    try
+                    {
+                        int changes;
+                        using (SqliteDataReader r = c.ExecuteReader())
+                        {
+                            if (r.FieldCount > 0)
+                            {
+                                last = ResultSet.Load(r);
+                                if (keep) Results.Add(last);
+                            }
+                            changes = r.RecordsAffected;
+                        }
+                        if (dml && !noCount) RowsAffected = Math.Max(RowsAffected, 0) + Math.Max(changes, 0);
+                        if (statement[0].Is("INSERT") && changes > 0)
+                            using (SqliteCommand id = conn.NewCommand("SELECT last_insert_rowid()"))
+                                Identity = id.ExecuteScalar();
+                    }
+                    catch (SqliteException e) { throw SqlException.From(e); }
+                }
+            }
+            return last;
+        }
+
+        /// <summary>The value of SELECT expression (DBNull when there is no row).</summary>
+        object Scalar(List<Token> expression)
+        {
+            var q = new List<Token> { Token.Word("SELECT") };
+            q.AddRange(expression);
+            ResultSet rs = Run(q, false);
+            return rs != null && rs.Rows.Count > 0 ? rs.Rows[0][0] : DBNull.Value;
+        }
+
+        bool Condition(List<Token> condition)
+        {
+            var q = new List<Token> { Token.Word("CASE"), Token.Word("WHEN") };
+            q.AddRange(condition);
+            q.AddRange(new[] { Token.Word("THEN"), new Token(TokenKind.Number, "1"), Token.Word("ELSE"), new Token(TokenKind.Number, "0"), Token.Word("END") });
+            return Convert.ToInt64(Scalar(q)) == 1;
+        }
+
+        // ---------------------------------------------------------------- variables
+
+        void DeclareVariables(List<Token> t)
+        {
+            foreach (List<Token> part in TSqlTokenizer.SplitCommas(t, 1, t.Count))
+            {
+                if (part.Count == 0) continue;
+                int eq = part.FindIndex(k => k.IsSymbol("="));
+                vars[part[0].Text] = eq >= 0 ? Scalar(part.GetRange(eq + 1, part.Count - eq - 1)) : DBNull.Value;
+            }
+        }
+
+        void SetVariable(List<Token> t)
+        {
+            if (t.Count < 4 || !t[2].IsSymbol("=")) throw new SqlException("Incorrect syntax near '" + t[1].Text + "'.", 102);
+            vars[t[1].Text] = Scalar(t.GetRange(3, t.Count - 3));
+        }
+
+        /// <summary>SELECT @a = expr, @b = expr [FROM ...]: the variables take the values of the last row.</summary>
+        void SelectAssign(List<Token> t)
+        {
+            int from = TSqlRewriter.FindTopLevel(t, "FROM", 1);
+            var names = new List<string>();
+            var q = new List<Token> { t[0] };
+            foreach (List<Token> item in TSqlTokenizer.SplitCommas(t, 1, from >= 0 ? from : t.Count))
+            {
+                names.Add(item[0].Text);
+                if (q.Count > 1) q.Add(Token.Symbol(","));
+                q.AddRange(item.Skip(2));
+            }
+            if (from >= 0) q.AddRange(t.Skip(from));
+            ResultSet rs = Run(q, false);
+            if (rs == null || rs.Rows.Count == 0) return;
+            object[] row = rs.Rows[rs.Rows.Count - 1];
+            for (int i = 0; i < names.Count; i++) vars[names[i]] = row[i];
+        }
+
+        // ---------------------------------------------------------------- errors
+
+        void RaiseError(List<Token> t)
+        {
+            if (t.Count < 2 || !t[1].IsSymbol("(")) throw new SqlException("Incorrect syntax near 'RAISERROR'.", 102);
+            object[] args = Values(t, 2, TSqlTokenizer.MatchParen(t, 1));
+            if (args.Length < 3) throw new SqlException("Incorrect syntax near 'RAISERROR'.", 102);
+            if (Convert.ToInt32(args[1]) <= 10) return; // informational message, not an error
+            if (args[0] is string format)
+            {
+                int next = 3;
+                string message = Regex.Replace(format, @"%%|%[-+ 0#]*\d*(\.\d+)?[sdiuxXo]",
+                                               m => m.Value == "%%" ? "%" : next < args.Length ? Convert.ToString(args[next++]) : "");
+                throw new SqlException(message, 50000);
+            }
+            int number = Convert.ToInt32(args[0]);
+            throw new SqlException("Error " + number + ".", number);
+        }
+
+        void Throw(List<Token> t)
+        {
+            if (t.Count == 1)
+                throw conn.CurrentError ?? new SqlException("THROW without parameters should be inside a CATCH block.", 10704);
+            object[] args = Values(t, 1, t.Count);
+            throw new SqlException(Convert.ToString(args[1]), Convert.ToInt32(args[0]));
+        }
+
+        /// <summary>The values of the comma-separated expressions in t[from..to).</summary>
+        object[] Values(List<Token> t, int from, int to)
+        {
+            var q = new List<Token>();
+            foreach (List<Token> part in TSqlTokenizer.SplitCommas(t, from, to))
+            {
+                if (q.Count > 0) q.Add(Token.Symbol(","));
+                q.AddRange(part);
+            }
+            q.Insert(0, Token.Word("SELECT"));
+            return Run(q, false).Rows[0];
+        }
+
+        // ---------------------------------------------------------------- cursors
+
+        static readonly string[] NotAlias = { "WHERE", "INNER", "LEFT", "RIGHT", "FULL", "CROSS", "JOIN", "ON", "ORDER", "GROUP", "HAVING", "UNION", "WITH", "OUTER" };
+
+        static string CursorName(List<Token> t, int i)
+        {
+            if (i < t.Count && t[i].IsAny("GLOBAL", "LOCAL")) i++;
+            if (i >= t.Count) throw new SqlException("Incorrect syntax: a cursor name is expected.", 102);
+            return t[i].Name;
+        }
+
+        SqlCursor GetCursor(string name) =>
+            conn.Cursors.TryGetValue(name, out SqlCursor c) ? c : throw new SqlException("A cursor with the name '" + name + "' does not exist.", 16916);
+
+        /// <summary>DECLARE name CURSOR [options] FOR query [FOR UPDATE | FOR READ ONLY].</summary>
+        void DeclareCursor(List<Token> t)
+        {
+            string name = t[1].Name;
+            int forAt = TSqlRewriter.FindTopLevel(t, "FOR", 2);
+            if (forAt < 0) throw new SqlException("Incorrect syntax: DECLARE CURSOR needs FOR.", 102);
+            List<Token> query = t.GetRange(forAt + 1, t.Count - forAt - 1);
+            int forUpdate = TSqlRewriter.FindTopLevel(query, "FOR");
+            if (forUpdate >= 0) query = query.GetRange(0, forUpdate);
+            if (conn.Cursors.ContainsKey(name)) throw new SqlException("A cursor with the name '" + name + "' already exists.", 16915);
+            conn.Cursors[name] = new SqlCursor { Name = name, Query = query };
+        }
+
+        /// <summary>OPEN runs the query, with the rowid of the first table of FROM added as column 0 to key the row locks.</summary>
+        void OpenCursor(string name)
+        {
+            SqlCursor c = GetCursor(name);
+            if (c.IsOpen) throw new SqlException("The cursor is already open.", 16905);
+            var q = new List<Token>(c.Query);
+            c.LockTable = null;
+            int from = TSqlRewriter.FindTopLevel(q, "FROM");
+            if (q.Count > 1 && q[0].Is("SELECT") && from > 0 && from + 1 < q.Count && q[from + 1].IsIdentifier)
+            {
+                int k = from + 1;
+                var parts = new List<string> { q[k].Name };
+                while (k + 2 < q.Count && q[k + 1].IsSymbol(".") && q[k + 2].IsIdentifier) { k += 2; parts.Add(q[k].Name); }
+                string table = parts[parts.Count - 1], alias = table;
+                int a = k + 1 < q.Count && q[k + 1].Is("AS") ? k + 2 : k + 1;
+                if (a < q.Count && q[a].IsIdentifier && !q[a].IsAny(NotAlias)) alias = q[a].Name;
+
+                int at = q[1].IsAny("DISTINCT", "ALL") ? 2 : 1;
+                if (q[at].Is("TOP")) at = q[at + 1].IsSymbol("(") ? TSqlTokenizer.MatchParen(q, at + 1) + 1 : at + 2;
+                q.InsertRange(at, new[] { Token.QuotedName(alias), new Token(TokenKind.Symbol, ".", ""), new Token(TokenKind.Word, "rowid", ""), Token.Symbol(",") });
+                c.LockTable = table;
+                c.LockFile = conn.DatabaseFile(parts.Count >= 3 ? parts[0] : conn.Database);
+            }
+            c.Rows = Run(q, false);
+            c.IsOpen = true;
+            c.Position = -1;
+        }
+
+        /// <summary>FETCH [NEXT|PRIOR|FIRST|LAST] [FROM] name [INTO @a, ...]: locks the row, or fails with 1222
+        /// when another connection holds it.</summary>
+        void Fetch(List<Token> t)
+        {
+            int i = 1;
+            string direction = "NEXT";
+            if (i < t.Count && t[i].IsAny("NEXT", "PRIOR", "FIRST", "LAST")) direction = t[i++].Text.ToUpperInvariant();
+            if (i < t.Count && t[i].Is("FROM")) i++;
+            SqlCursor c = GetCursor(CursorName(t, i));
+            if (!c.IsOpen) throw new SqlException("The cursor is not open.", 16917);
+            int count = c.Rows?.Rows.Count ?? 0;
+            c.Position = direction == "FIRST" ? 0 : direction == "LAST" ? count - 1 : direction == "PRIOR" ? c.Position - 1 : c.Position + 1;
+            c.Position = Math.Max(-1, Math.Min(count, c.Position));
+            bool found = c.Position >= 0 && c.Position < count;
+            FetchStatus = found ? 0 : -1;
+            int skip = c.LockTable != null ? 1 : 0;
+            object[] row = found ? c.Rows.Rows[c.Position] : null;
+
+            if (found && c.LockTable != null)
+            {
+                string key = RowLockRegistry.Key(c.LockFile, c.LockTable, Convert.ToInt64(row[0]));
+                if (!c.Held.Contains(key))
+                {
+                    if (!RowLockRegistry.TryAcquire(key, conn)) throw new SqlException("Lock request time out period exceeded.", 1222);
+                    c.Held.Add(key);
+                }
+            }
+
+            int into = t.FindIndex(k => k.Is("INTO"));
+            if (into >= 0)
+            {
+                var targets = TSqlTokenizer.SplitCommas(t, into + 1, t.Count);
+                if (found)
+                    for (int k = 0; k < targets.Count && k + skip < row.Length; k++) vars[targets[k][0].Text] = row[k + skip];
+            }
+            else if (c.Rows != null)
+            {
+                ResultSet rs = c.Rows;
+                Results.Add(new ResultSet
+                {
+                    Names = rs.Names.Skip(skip).ToArray(),
+                    Types = rs.Types.Skip(skip).ToArray(),
+                    TypeNames = rs.TypeNames.Skip(skip).ToArray(),
+                    Rows = found ? new List<object[]> { row.Skip(skip).ToArray() } : new List<object[]>(),
+                });
+            }
+        }
+
+        void CloseCursor(string name)
+        {
+            SqlCursor c = GetCursor(name);
+            if (!c.IsOpen) throw new SqlException("The cursor is not open.", 16917);
+            c.ReleaseLocks(conn);
+            c.IsOpen = false;
+            c.Rows = null;
+        }
+
+        void Deallocate(string name)
+        {
+            SqlCursor c = GetCursor(name);
+            c.ReleaseLocks(conn);
+            conn.Cursors.Remove(name);
+        }
+    }
+}
