@@ -71,7 +71,7 @@ namespace DRAROTEC.Data
 		/// </summary>
 		public static string ToHourStartSqlString(this DateTime dt)
 		{
-			return dt.ToString("'yyyyMMdd 00:00:00'", CultureInfo.InvariantCulture);
+			return "'" + dt.ToString("yyyyMMdd", CultureInfo.InvariantCulture) + " 00:00:00'";
 		}
 
 		/// <summary>
@@ -79,7 +79,7 @@ namespace DRAROTEC.Data
 		/// </summary>
 		public static string To23e59e59SqlString(this DateTime dt)
 		{
-			return dt.ToString("'yyyyMMdd 23:59:59'", CultureInfo.InvariantCulture);
+			return "'" + dt.ToString("yyyyMMdd", CultureInfo.InvariantCulture) + " 23:59:59'";
 		}
 
 		/// <summary>
@@ -87,7 +87,7 @@ namespace DRAROTEC.Data
 		/// </summary>
 		public static string ToThisMonthStartSqlString(this DateTime dt)
 		{
-			return dt.ToString("'yyyyMM01 00:00:00'", CultureInfo.InvariantCulture);
+			return "'" + dt.ToString("yyyyMM", CultureInfo.InvariantCulture) + "01 00:00:00'";
 		}
 		#endregion
 
