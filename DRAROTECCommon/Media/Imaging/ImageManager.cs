@@ -74,22 +74,8 @@ namespace DRAROTEC.Media.Imaging
 			{
 				throw DecodeFailed(sMethodName, sUriPackString, exc);
 			}
-			catch (FileFormatException exc)
+			catch (Exception exc) when (IsDecodeError(exc))
 			{
-				throw DecodeFailed(sMethodName, sUriPackString, exc);
-			}
-			catch (NotSupportedException exc)
-			{
-				throw DecodeFailed(sMethodName, sUriPackString, exc);
-			}
-			catch (ArgumentException exc)
-			{
-				// Comprende l'URI null.
-				throw DecodeFailed(sMethodName, sUriPackString, exc);
-			}
-			catch (IOException exc)
-			{
-				// Comprende il file o la risorsa non trovati.
 				throw DecodeFailed(sMethodName, sUriPackString, exc);
 			}
 		}
@@ -111,19 +97,7 @@ namespace DRAROTEC.Media.Imaging
 					return DecodeStream(ms, 0, 0);
 				}
 			}
-			catch (FileFormatException exc)
-			{
-				throw DecodeFailed(sMethodName, string.Empty, exc);
-			}
-			catch (NotSupportedException exc)
-			{
-				throw DecodeFailed(sMethodName, string.Empty, exc);
-			}
-			catch (ArgumentException exc)
-			{
-				throw DecodeFailed(sMethodName, string.Empty, exc);
-			}
-			catch (IOException exc)
+			catch (Exception exc) when (IsDecodeError(exc))
 			{
 				throw DecodeFailed(sMethodName, string.Empty, exc);
 			}
@@ -148,19 +122,7 @@ namespace DRAROTEC.Media.Imaging
 					return DecodeThumbnail(ms, iSize);
 				}
 			}
-			catch (FileFormatException exc)
-			{
-				throw DecodeFailed(sMethodName, string.Empty, exc);
-			}
-			catch (NotSupportedException exc)
-			{
-				throw DecodeFailed(sMethodName, string.Empty, exc);
-			}
-			catch (ArgumentException exc)
-			{
-				throw DecodeFailed(sMethodName, string.Empty, exc);
-			}
-			catch (IOException exc)
+			catch (Exception exc) when (IsDecodeError(exc))
 			{
 				throw DecodeFailed(sMethodName, string.Empty, exc);
 			}
@@ -189,20 +151,7 @@ namespace DRAROTEC.Media.Imaging
 					return DecodeThumbnail(ms, iSize);
 				}
 			}
-			catch (FileFormatException exc)
-			{
-				throw DecodeFailed(sMethodName, string.Empty, exc);
-			}
-			catch (NotSupportedException exc)
-			{
-				// Comprende un flusso che non si può leggere.
-				throw DecodeFailed(sMethodName, string.Empty, exc);
-			}
-			catch (ArgumentException exc)
-			{
-				throw DecodeFailed(sMethodName, string.Empty, exc);
-			}
-			catch (IOException exc)
+			catch (Exception exc) when (IsDecodeError(exc))
 			{
 				throw DecodeFailed(sMethodName, string.Empty, exc);
 			}
@@ -272,22 +221,9 @@ namespace DRAROTEC.Media.Imaging
 					jpegBytes = ms.ToArray();
 				}
 			}
-			catch (FileFormatException exc)
+			catch (Exception exc) when (IsDecodeError(exc))
 			{
-				throw EncodeFailed(sMethodName, sFullPathFileNameWithoutExtension, exc);
-			}
-			catch (NotSupportedException exc)
-			{
-				throw EncodeFailed(sMethodName, sFullPathFileNameWithoutExtension, exc);
-			}
-			catch (ArgumentException exc)
-			{
-				// Comprende la bitmap null.
-				throw EncodeFailed(sMethodName, sFullPathFileNameWithoutExtension, exc);
-			}
-			catch (IOException exc)
-			{
-				// Qui solo dalla lettura dei pixel di una bitmap non ancora decodificata.
+				// Comprende la bitmap null e la lettura dei pixel di una bitmap non ancora decodificata.
 				throw EncodeFailed(sMethodName, sFullPathFileNameWithoutExtension, exc);
 			}
 
@@ -365,6 +301,14 @@ namespace DRAROTEC.Media.Imaging
 			if (iLen >= 2 && header[0] == 'B' && header[1] == 'M')
 				return ".bmp";
 			return null;
+		}
+
+		/// <summary>
+		/// Errori di WPF nel decodificare o codificare un'immagine (formato, dati o flusso non validi).
+		/// </summary>
+		private static bool IsDecodeError(Exception exc)
+		{
+			return exc is FileFormatException || exc is NotSupportedException || exc is ArgumentException || exc is IOException;
 		}
 
 		private static ImageManagerException DecodeFailed(string sMethodName, string sFileName, Exception inner)
