@@ -818,7 +818,7 @@ namespace DRAROTEC.Touch.Data
     .Append(", ").Append(AttOpeKey)
     .Append(", ").Append(IdTerminale.ToSqlString(true))
     .Append(", ").Append("NULL")
-    .Append(", ").Append(OpeOreProdPerc)
+    .Append(", ").Append(OpeOreProdPerc.ToString(System.Globalization.CultureInfo.InvariantCulture))
     .Append(")");
 
    return sbQuery.ToString();
@@ -847,7 +847,7 @@ namespace DRAROTEC.Touch.Data
     .Append(", ope_key = ").Append(OpeKey)
     .Append(", att_ope_key = ").Append(AttOpeKey)
     .Append(", ope_machine_id = ").Append(IdTerminale.ToSqlString(true))
-    .Append(", ope_ore_prod_perc = ").Append(OpeOreProdPerc)
+    .Append(", ope_ore_prod_perc = ").Append(OpeOreProdPerc.ToString(System.Globalization.CultureInfo.InvariantCulture))
     .Append(" ")
     .Append("WHERE ope_cod = ").Append(OpeCod);
 
