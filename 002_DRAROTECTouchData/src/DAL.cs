@@ -41,15 +41,18 @@ namespace DRAROTEC.Touch.Data
 		/// </summary>
 		public SqlDataReader ExecuteReader(string sSqlCmd, StringBuilder sbResMsg, string sEntityDescr, CommandBehavior eBehavior, int iCommandTimeout = 0)
 		{
+			SqlCommand cmd = null;
 			try
 			{
-				SqlCommand cmd = new SqlCommand(sSqlCmd, SqlConn);
+				cmd = new SqlCommand(sSqlCmd, GetReaderConn(eBehavior));
 				if (iCommandTimeout > 0)
 					cmd.CommandTimeout = iCommandTimeout;
 				return cmd.ExecuteReader(eBehavior);
 			}
 			catch (Exception ex) when (ex is SqlException || ex is InvalidOperationException)
 			{
+				if (cmd != null && cmd.Connection != SqlConn)
+					cmd.Connection.Close();
 				sbResMsg.AppendLine().Append(string.Format(Resources.USRMSGTXT_READ_DB_FAILED, sEntityDescr)).AppendLine().Append(ex.Message);
 				return null;
 			}
@@ -60,14 +63,17 @@ namespace DRAROTEC.Touch.Data
 		/// </summary>
 		public SqlDataReader ExecuteSPReader(string sStoredProcName, List<SqlParameter> lstParams, StringBuilder sbResMsg, CommandBehavior eBehavior)
 		{
+			SqlCommand cmd = null;
 			try
 			{
-				SqlCommand cmd = new SqlCommand(sStoredProcName, SqlConn) { CommandType = CommandType.StoredProcedure };
+				cmd = new SqlCommand(sStoredProcName, GetReaderConn(eBehavior)) { CommandType = CommandType.StoredProcedure };
 				cmd.Parameters.AddRange(lstParams.ToArray());
 				return cmd.ExecuteReader(eBehavior);
 			}
 			catch (Exception ex) when (ex is SqlException || ex is InvalidOperationException)
 			{
+				if (cmd != null && cmd.Connection != SqlConn)
+					cmd.Connection.Close();
 				sbResMsg.AppendLine().Append(string.Format(Resources.USRMSGTXT_READ_DB_FAILED, sStoredProcName)).AppendLine().Append(ex.Message);
 				return null;
 			}
@@ -91,6 +97,21 @@ namespace DRAROTEC.Touch.Data
 				sbResMsg.AppendLine().Append(Resources.USRMSGTXT_READ_ROW_COUNT_FALLITA).AppendLine().Append(ex.Message);
 				return -1;
 			}
+		}
+
+		/// <summary>
+		/// Con CommandBehavior.CloseConnection il reader chiude la connessione quando viene chiuso:
+		/// riceve allora una connessione propria, copia aperta di SqlConn, che resta aperta per
+		/// gli altri comandi.
+		/// </summary>
+		private SqlConnection GetReaderConn(CommandBehavior eBehavior)
+		{
+			if ((eBehavior & CommandBehavior.CloseConnection) == 0)
+				return SqlConn;
+
+			SqlConnection CONN = (SqlConnection)((ICloneable)SqlConn).Clone();
+			CONN.Open();
+			return CONN;
 		}
 		#endregion
 

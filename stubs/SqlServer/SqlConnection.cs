@@ -9,7 +9,7 @@ using Microsoft.Data.Sqlite;
 
 namespace System.Data.SqlClient
 {
-    public sealed class SqlConnection : DbConnection
+    public sealed class SqlConnection : DbConnection, ICloneable
     {
         string connectionString = "";
         string folder, database;
@@ -39,6 +39,9 @@ namespace System.Data.SqlClient
                 connectionString = value ?? "";
             }
         }
+
+        /// <summary>A new closed connection with the same connection string, as SqlClient's Clone.</summary>
+        object ICloneable.Clone() => new SqlConnection(connectionString);
 
         SqlConnectionStringBuilder Builder => new SqlConnectionStringBuilder(connectionString);
 
