@@ -679,7 +679,7 @@ namespace DRAROTEC.Touch.Data
                     // In external mode the document filter uses the number only, without the year.
                     if (bPerVeicConsSpecifico)
                     {
-                        sbSQLCmnd.Append(" AND doc_numero = ").Append(iDocNumero.ToString());
+                        sbSQLCmnd.Append(" AND ore_badge.doc_numero = ").Append(iDocNumero.ToString());
                     }
 
                     if (bPerDataOdierna)
@@ -697,8 +697,8 @@ namespace DRAROTEC.Touch.Data
                     if (bPerVeicConsSpecifico)
                     {
                         sbSQLCmnd
-                            .Append(" AND doc_numero = ").Append(iDocNumero.ToString())
-                            .Append(" AND doc_anno = ").Append(wDocAnno.ToString());
+                            .Append(" AND ore_badge.doc_numero = ").Append(iDocNumero.ToString())
+                            .Append(" AND ore_badge.doc_anno = ").Append(wDocAnno.ToString());
                     }
 
                     if (bPerDataOdierna)

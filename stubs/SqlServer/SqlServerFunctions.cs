@@ -23,6 +23,7 @@ namespace System.Data.SqlClient
             sqlite.CreateFunction<object, object>("LEN", v => v == null ? null : (object)Convert.ToString(v, CultureInfo.InvariantCulture).TrimEnd().Length);
             sqlite.CreateFunction<object>("NEWID", () => Guid.NewGuid().ToString("D"));
             sqlite.CreateFunction<object, object>("SERVERPROPERTY", ServerProperty);
+            sqlite.CreateFunction<object, object, object>("FORMAT", Format);
             sqlite.CreateFunction<object, object, object>("CURSOR_STATUS", (scope, name) => owner.CursorStatus(Convert.ToString(name)));
             sqlite.CreateFunction<object>("ERROR_NUMBER", () => owner.CurrentError?.Number);
             sqlite.CreateFunction<object>("ERROR_MESSAGE", () => owner.CurrentError?.Message);
@@ -127,6 +128,24 @@ namespace System.Data.SqlClient
                 case string s: return 2 * s.Length;
                 default: return 8;
             }
+        }
+
+        /// <summary>FORMAT(value, format) with a .NET format string, as T-SQL does it: a number, or a date
+        /// (stored as text); NULL for a format .NET refuses.</summary>
+        static object Format(object v, object format)
+        {
+            if (v == null || format == null) return null;
+            string f = Convert.ToString(format, CultureInfo.InvariantCulture);
+            try
+            {
+                switch (v)
+                {
+                    case long l: return l.ToString(f, CultureInfo.InvariantCulture);
+                    case double x: return x.ToString(f, CultureInfo.InvariantCulture);
+                    default: return SqlValues.ToDate(v).Value.ToString(f, CultureInfo.InvariantCulture);
+                }
+            }
+            catch (FormatException) { return null; }
         }
 
         static object ServerProperty(object name)
