@@ -12,21 +12,17 @@ namespace System.Data.SqlClient
         {
             sqlite.CreateFunction<object>("GETDATE", () => SqlValues.FormatDate(DateTime.Now));
             sqlite.CreateFunction<object>("NOW", () => SqlValues.FormatDate(DateTime.Now));
-            sqlite.CreateFunction<object>("GETUTCDATE", () => SqlValues.FormatDate(DateTime.UtcNow));
             sqlite.CreateFunction<object, object>("YEAR", d => SqlValues.ToDate(d)?.Year);
             sqlite.CreateFunction<object, object>("MONTH", d => SqlValues.ToDate(d)?.Month);
             sqlite.CreateFunction<object, object>("DAY", d => SqlValues.ToDate(d)?.Day);
             sqlite.CreateFunction<object, object, object, object>("DATEADD", DateAdd);
             sqlite.CreateFunction<object, object, object, object>("DATEDIFF", DateDiff);
-            sqlite.CreateFunction<object, object, object>("DATEPART", DatePart);
             sqlite.CreateFunction<object, object>("DATALENGTH", DataLength);
-            sqlite.CreateFunction<object, object>("LEN", v => v == null ? null : (object)Convert.ToString(v, CultureInfo.InvariantCulture).TrimEnd().Length);
             sqlite.CreateFunction<object>("NEWID", () => Guid.NewGuid().ToString("D"));
             sqlite.CreateFunction<object, object>("SERVERPROPERTY", ServerProperty);
             sqlite.CreateFunction<object, object, object>("FORMAT", Format);
             sqlite.CreateFunction<object, object, object>("CURSOR_STATUS", (scope, name) => owner.CursorStatus(Convert.ToString(name)));
             sqlite.CreateFunction<object>("ERROR_NUMBER", () => owner.CurrentError?.Number);
-            sqlite.CreateFunction<object>("ERROR_MESSAGE", () => owner.CurrentError?.Message);
         }
 
         /// <summary>The T-SQL date part named by a bare word (made a string by the rewriter) or by an Access string.</summary>
@@ -92,28 +88,6 @@ namespace System.Data.SqlClient
                 case "second": return e.Ticks / TimeSpan.TicksPerSecond - s.Ticks / TimeSpan.TicksPerSecond;
                 case "millisecond": return e.Ticks / TimeSpan.TicksPerMillisecond - s.Ticks / TimeSpan.TicksPerMillisecond;
                 default: return (long)(e.Date - s.Date).Days;
-            }
-        }
-
-        static object DatePart(object part, object date)
-        {
-            string p = Part(part);
-            DateTime? d0 = SqlValues.ToDate(date);
-            if (d0 == null) return null;
-            DateTime d = d0.Value;
-            switch (p)
-            {
-                case "year": return d.Year;
-                case "quarter": return (d.Month - 1) / 3 + 1;
-                case "month": return d.Month;
-                case "dayofyear": return d.DayOfYear;
-                case "week": return (d.DayOfYear + (int)new DateTime(d.Year, 1, 1).DayOfWeek - 1) / 7 + 1;
-                case "weekday": return (int)d.DayOfWeek + 1;
-                case "hour": return d.Hour;
-                case "minute": return d.Minute;
-                case "second": return d.Second;
-                case "millisecond": return d.Millisecond;
-                default: return d.Day;
             }
         }
 

@@ -77,7 +77,7 @@ namespace System.Data.SqlClient
                 }
                 else if (k.Is("ISNULL") && Next(t, i, "("))
                     t[i] = new Token(TokenKind.Word, "IFNULL", k.Leading);
-                else if (k.IsAny("DATEADD", "DATEDIFF", "DATEPART", "DATENAME") && Next(t, i, "(") && i + 2 < t.Count && t[i + 2].Kind == TokenKind.Word)
+                else if (k.IsAny("DATEADD", "DATEDIFF") && Next(t, i, "(") && i + 2 < t.Count && t[i + 2].Kind == TokenKind.Word)
                     t[i + 2] = new Token(TokenKind.String, "'" + t[i + 2].Text + "'", t[i + 2].Leading);
                 else if (k.Is("SCOPE_IDENTITY") && Next(t, i, "(") && i + 2 < t.Count && t[i + 2].IsSymbol(")"))
                 {
