@@ -236,17 +236,6 @@ namespace System.Data.SqlClient
             }
         }
 
-        internal void DropDatabase(string name)
-        {
-            string file = DatabaseFile(name);
-            if (name.Equals(database, StringComparison.OrdinalIgnoreCase))
-                throw new SqlException("Cannot drop database \"" + name + "\" because it is currently in use.", 3702);
-            if (name.Equals("master", StringComparison.OrdinalIgnoreCase) || !File.Exists(file))
-                throw new SqlException("Cannot drop the database '" + name + "', because it does not exist or you do not have permission.", 3701);
-            foreach (string f in new[] { file, file + "-wal", file + "-shm" })
-                if (File.Exists(f)) File.Delete(f);
-        }
-
         /// <summary>CURSOR_STATUS: 1 open, -1 declared but closed, -3 unknown.</summary>
         internal int CursorStatus(string name) =>
             name != null && Cursors.TryGetValue(name.Trim(), out SqlCursor c) ? (c.IsOpen ? 1 : -1) : -3;

@@ -34,8 +34,7 @@ namespace System.Data.SqlClient
         readonly SqlConnection conn;
         readonly int timeout;
         readonly Dictionary<string, object> vars = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
-        bool noCount, returned;
-        int returnValue;
+        bool noCount;
 
         public TSqlBatch(SqlConnection conn, int timeout)
         {
@@ -48,15 +47,13 @@ namespace System.Data.SqlClient
         /// <summary>Rows changed by INSERT, UPDATE and DELETE; -1 when none of them ran.</summary>
         public int RowsAffected = -1;
         public object Identity { get; private set; }
-        public int FetchStatus { get; private set; } = -1;
         public string SchemaOf(string db) => conn.SchemaOf(db);
 
         // ---------------------------------------------------------------- entry points
 
         public void RunText(string text, SqlParameterCollection parameters)
         {
-            foreach (SqlParameter p in parameters)
-                if (p.Direction != ParameterDirection.ReturnValue) vars[VarName(p.ParameterName)] = p.SqliteValue;
+            foreach (SqlParameter p in parameters) vars[VarName(p.ParameterName)] = p.SqliteValue;
             conn.RefreshSysDatabases();
             List<Token> tokens = TSqlTokenizer.Tokenize(text);
             if (IsCreateProcedure(tokens)) CreateProcedure(text, tokens);
@@ -86,12 +83,11 @@ namespace System.Data.SqlClient
 
             var declared = ProcedureParameters(paramText);
             foreach (SqlParameter p in parameters)
-                if (p.Direction != ParameterDirection.ReturnValue && !declared.Any(d => d.Name.Equals(VarName(p.ParameterName), StringComparison.OrdinalIgnoreCase)))
+                if (!declared.Any(d => d.Name.Equals(VarName(p.ParameterName), StringComparison.OrdinalIgnoreCase)))
                     throw new SqlException(p.ParameterName + " is not a parameter for procedure " + name + ".", 8145);
             foreach (var d in declared)
             {
-                SqlParameter p = parameters.Cast<SqlParameter>().FirstOrDefault(x => x.Direction != ParameterDirection.ReturnValue
-                                                                                   && VarName(x.ParameterName).Equals(d.Name, StringComparison.OrdinalIgnoreCase));
+                SqlParameter p = parameters.Cast<SqlParameter>().FirstOrDefault(x => VarName(x.ParameterName).Equals(d.Name, StringComparison.OrdinalIgnoreCase));
                 if (p != null) vars[d.Name] = p.SqliteValue;
                 else if (d.Default != null) vars[d.Name] = Scalar(d.Default);
                 else throw new SqlException("Procedure or function '" + name + "' expects parameter '" + d.Name + "', which was not supplied.", 201);
@@ -108,8 +104,7 @@ namespace System.Data.SqlClient
         {
             foreach (SqlParameter p in parameters)
             {
-                if (p.Direction == ParameterDirection.ReturnValue) p.Value = returnValue;
-                else if (p.Direction != ParameterDirection.Input && vars.TryGetValue(VarName(p.ParameterName), out object v))
+                if (p.Direction != ParameterDirection.Input && vars.TryGetValue(VarName(p.ParameterName), out object v))
                     p.Value = p.HasType ? SqlValues.ToParameterType(v, p.SqlDbType) : v;
             }
         }
@@ -167,24 +162,6 @@ namespace System.Data.SqlClient
             return list;
         }
 
-        void DropProcedure(List<Token> t)
-        {
-            bool ifExists = t.Count > 3 && t[2].Is("IF");
-            string name = t.Last(k => k.IsIdentifier).Name;
-            int n = 0;
-            try
-            {
-                using (var c = conn.NewCommand("DELETE FROM __procedures WHERE name = @n"))
-                {
-                    c.Parameters.AddWithValue("@n", name);
-                    n = c.ExecuteNonQuery();
-                }
-            }
-            catch (SqliteException) { }
-            if (n == 0 && !ifExists)
-                throw new SqlException("Cannot drop the procedure '" + name + "', because it does not exist or you do not have permission.", 3701);
-        }
-
         // ---------------------------------------------------------------- parsing
 
         abstract class Node { }
@@ -195,9 +172,9 @@ namespace System.Data.SqlClient
 
         /// <summary>Splits the tokens into statements and groups them into blocks. A statement ends at ';' or,
         /// outside parentheses and CASE..END, where the next one begins: IF, ELSE, BEGIN, END, RAISERROR,
-        /// THROW, OPEN, FETCH, CLOSE, DEALLOCATE, DECLARE, RETURN, PRINT, SET @var, SET option, and the
-        /// statement words CREATE, INSERT, UPDATE, DELETE, DROP, ALTER, TRUNCATE, SELECT where they cannot
-        /// continue the statement before.</summary>
+        /// OPEN, FETCH, CLOSE, DEALLOCATE, DECLARE, SET @var, SET option, and the statement words
+        /// CREATE, INSERT, UPDATE, DELETE, DROP, ALTER, SELECT where they cannot continue the statement
+        /// before.</summary>
         sealed class Parser
         {
             readonly List<Token> t;
@@ -274,8 +251,8 @@ namespace System.Data.SqlClient
 
             static readonly string[] ConditionEnd =
             {
-                "BEGIN", "SELECT", "INSERT", "UPDATE", "DELETE", "SET", "IF", "RAISERROR", "THROW", "DECLARE", "OPEN", "CLOSE",
-                "FETCH", "DEALLOCATE", "RETURN", "PRINT", "EXEC", "EXECUTE", "CREATE", "DROP", "ALTER", "TRUNCATE",
+                "BEGIN", "SELECT", "INSERT", "UPDATE", "DELETE", "SET", "IF", "RAISERROR", "DECLARE", "OPEN", "CLOSE",
+                "FETCH", "DEALLOCATE", "EXEC", "EXECUTE", "CREATE", "DROP", "ALTER",
             };
 
             /// <summary>The condition of IF: up to the first statement keyword outside parentheses.</summary>
@@ -327,7 +304,7 @@ namespace System.Data.SqlClient
                 if (k.Is("SET"))
                     return (p + 1 < t.Count && t[p + 1].IsVariable) || (!first.Is("UPDATE") && !prev.IsAny("DELETE", "UPDATE"));
                 if (k.Is("FETCH")) return !prev.IsAny("ROWS", "ROW");
-                if (k.IsAny("ELSE", "END", "BEGIN", "RAISERROR", "THROW", "OPEN", "CLOSE", "DEALLOCATE", "DECLARE", "RETURN", "PRINT", "CREATE", "TRUNCATE"))
+                if (k.IsAny("ELSE", "END", "BEGIN", "RAISERROR", "OPEN", "CLOSE", "DEALLOCATE", "DECLARE", "CREATE"))
                     return true;
                 // T-SQL needs no separator between statements either: INSERT ... VALUES (..) SELECT SCOPE_IDENTITY()
                 if (first.Is("WITH")) return false;
@@ -345,15 +322,11 @@ namespace System.Data.SqlClient
 
         void Execute(Node node)
         {
-            if (returned) return;
             switch (node)
             {
                 case Block b:
                     foreach (Node n in b.Items)
-                    {
                         Execute(n);
-                        if (returned) return;
-                    }
                     break;
                 case IfNode f:
                     if (Condition(f.Condition)) Execute(f.Then);
@@ -378,11 +351,7 @@ namespace System.Data.SqlClient
         void Statement(List<Token> t)
         {
             Token w = t[0], w1 = t.Count > 1 ? t[1] : null;
-            if (w.Is("DECLARE"))
-            {
-                if (t.Count > 2 && !w1.IsVariable && t.Take(5).Any(k => k.Is("CURSOR"))) DeclareCursor(t);
-                else DeclareVariables(t);
-            }
+            if (w.Is("DECLARE")) DeclareCursor(t);
             else if (w.Is("SET"))
             {
                 if (w1 != null && w1.IsVariable) SetVariable(t);
@@ -394,19 +363,9 @@ namespace System.Data.SqlClient
             else if (w.Is("CLOSE")) CloseCursor(CursorName(t, 1));
             else if (w.Is("DEALLOCATE")) Deallocate(CursorName(t, 1));
             else if (w.Is("RAISERROR")) RaiseError(t);
-            else if (w.Is("THROW")) Throw(t);
-            else if (w.Is("RETURN"))
-            {
-                returnValue = t.Count > 1 ? Convert.ToInt32(Scalar(t.GetRange(1, t.Count - 1))) : 0;
-                returned = true;
-            }
-            else if (w.Is("PRINT")) { }
             else if (w.Is("CREATE") && w1 != null && w1.Is("DATABASE")) conn.CreateDatabase(t[2].Name);
-            else if (w.Is("DROP") && w1 != null && w1.Is("DATABASE")) conn.DropDatabase(t[t.Count - 1].Name);
-            else if (w.Is("DROP") && w1 != null && w1.IsAny("PROC", "PROCEDURE")) DropProcedure(t);
             else if (w.IsAny("CREATE", "ALTER") && w1 != null && w1.IsAny("PROC", "PROCEDURE"))
                 throw new SqlException("'CREATE/ALTER PROCEDURE' must be the first statement in a query batch.", 111);
-            else if (w.Is("SELECT") && t.Count > 2 && w1.IsVariable && t[2].IsSymbol("=")) SelectAssign(t);
             else Run(t, true);
         }
 
@@ -469,39 +428,10 @@ namespace System.Data.SqlClient
 
         // ---------------------------------------------------------------- variables
 
-        void DeclareVariables(List<Token> t)
-        {
-            foreach (List<Token> part in TSqlTokenizer.SplitCommas(t, 1, t.Count))
-            {
-                if (part.Count == 0) continue;
-                int eq = part.FindIndex(k => k.IsSymbol("="));
-                vars[part[0].Text] = eq >= 0 ? Scalar(part.GetRange(eq + 1, part.Count - eq - 1)) : DBNull.Value;
-            }
-        }
-
         void SetVariable(List<Token> t)
         {
             if (t.Count < 4 || !t[2].IsSymbol("=")) throw new SqlException("Incorrect syntax near '" + t[1].Text + "'.", 102);
             vars[t[1].Text] = Scalar(t.GetRange(3, t.Count - 3));
-        }
-
-        /// <summary>SELECT @a = expr, @b = expr [FROM ...]: the variables take the values of the last row.</summary>
-        void SelectAssign(List<Token> t)
-        {
-            int from = TSqlRewriter.FindTopLevel(t, "FROM", 1);
-            var names = new List<string>();
-            var q = new List<Token> { t[0] };
-            foreach (List<Token> item in TSqlTokenizer.SplitCommas(t, 1, from >= 0 ? from : t.Count))
-            {
-                names.Add(item[0].Text);
-                if (q.Count > 1) q.Add(Token.Symbol(","));
-                q.AddRange(item.Skip(2));
-            }
-            if (from >= 0) q.AddRange(t.Skip(from));
-            ResultSet rs = Run(q, false);
-            if (rs == null || rs.Rows.Count == 0) return;
-            object[] row = rs.Rows[rs.Rows.Count - 1];
-            for (int i = 0; i < names.Count; i++) vars[names[i]] = row[i];
         }
 
         // ---------------------------------------------------------------- errors
@@ -521,14 +451,6 @@ namespace System.Data.SqlClient
             }
             int number = Convert.ToInt32(args[0]);
             throw new SqlException("Error " + number + ".", number);
-        }
-
-        void Throw(List<Token> t)
-        {
-            if (t.Count == 1)
-                throw conn.CurrentError ?? new SqlException("THROW without parameters should be inside a CATCH block.", 10704);
-            object[] args = Values(t, 1, t.Count);
-            throw new SqlException(Convert.ToString(args[1]), Convert.ToInt32(args[0]));
         }
 
         /// <summary>The values of the comma-separated expressions in t[from..to).</summary>
@@ -599,7 +521,7 @@ namespace System.Data.SqlClient
             c.Position = -1;
         }
 
-        /// <summary>FETCH [NEXT|PRIOR|FIRST|LAST] [FROM] name [INTO @a, ...]: locks the row, or fails with 1222
+        /// <summary>FETCH [NEXT|PRIOR|FIRST|LAST] [FROM] name: locks the row, or fails with 1222
         /// when another connection holds it.</summary>
         void Fetch(List<Token> t)
         {
@@ -613,7 +535,6 @@ namespace System.Data.SqlClient
             c.Position = direction == "FIRST" ? 0 : direction == "LAST" ? count - 1 : direction == "PRIOR" ? c.Position - 1 : c.Position + 1;
             c.Position = Math.Max(-1, Math.Min(count, c.Position));
             bool found = c.Position >= 0 && c.Position < count;
-            FetchStatus = found ? 0 : -1;
             int skip = c.LockTable != null ? 1 : 0;
             object[] row = found ? c.Rows.Rows[c.Position] : null;
 
@@ -627,14 +548,7 @@ namespace System.Data.SqlClient
                 }
             }
 
-            int into = t.FindIndex(k => k.Is("INTO"));
-            if (into >= 0)
-            {
-                var targets = TSqlTokenizer.SplitCommas(t, into + 1, t.Count);
-                if (found)
-                    for (int k = 0; k < targets.Count && k + skip < row.Length; k++) vars[targets[k][0].Text] = row[k + skip];
-            }
-            else if (c.Rows != null)
+            if (c.Rows != null)
             {
                 ResultSet rs = c.Rows;
                 Results.Add(new ResultSet

@@ -16,8 +16,6 @@ namespace System.Data.SqlClient
         string SchemaOf(string db);
         /// <summary>The last identity of the batch (SCOPE_IDENTITY), null when no INSERT ran.</summary>
         object Identity { get; }
-        /// <summary>The value of @@FETCH_STATUS.</summary>
-        int FetchStatus { get; }
     }
 
     internal static class TSqlRewriter
@@ -33,11 +31,6 @@ namespace System.Data.SqlClient
             {   // CREATE [UNIQUE] INDEX ix ON t (cols) [INCLUDE (..)] [WITH (..)] [ON filegroup]
                 int open = t.FindIndex(k => k.IsSymbol("("));
                 if (open > 0) t = StripStorageOptions(t, TSqlTokenizer.MatchParen(t, open));
-            }
-            if (t.Count > 2 && t[0].Is("TRUNCATE") && t[1].Is("TABLE"))
-            {
-                t[0] = Token.Word("DELETE");
-                t[1] = Token.Word("FROM");
             }
             if (t[0].Is("DELETE") && t.Count > 1 && !t[1].Is("FROM"))
                 t.Insert(1, Token.Word("FROM"));
@@ -86,8 +79,6 @@ namespace System.Data.SqlClient
                 }
                 else if (k.Is("@@IDENTITY"))
                     t[i] = new Token(TokenKind.Number, Literal(ctx.Identity), k.Leading);
-                else if (k.Is("@@FETCH_STATUS"))
-                    t[i] = new Token(TokenKind.Number, ctx.FetchStatus.ToString(CultureInfo.InvariantCulture), k.Leading);
                 else if (k.IsAny("CLUSTERED", "NONCLUSTERED"))
                     t.RemoveAt(i--);
                 else if (k.Is("WITH") && Next(t, i, "(") && i + 2 < t.Count && t[i + 2].IsAny(TableHints))
