@@ -28,9 +28,6 @@ namespace System.Data.SqlClient
 
     internal sealed class TSqlBatch : IRewriteContext
     {
-        /// <summary>Set SQLSERVER_STANDIN_TRACE=1 to see every statement handed to SQLite on stderr.</summary>
-        static readonly bool Trace = Environment.GetEnvironmentVariable("SQLSERVER_STANDIN_TRACE") == "1";
-
         readonly SqlConnection conn;
         readonly int timeout;
         readonly Dictionary<string, object> vars = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
@@ -376,7 +373,6 @@ namespace System.Data.SqlClient
             bool dml = statement[0].IsAny("INSERT", "UPDATE", "DELETE");
             foreach (string sql in TSqlRewriter.Rewrite(statement, this))
             {
-                if (Trace) Console.Error.WriteLine("[SqlServer stand-in] " + sql);
                 using (SqliteCommand c = conn.NewCommand(sql, timeout))
                 {
                     foreach (Token k in statement)

@@ -27,11 +27,6 @@ namespace System.Data.SqlClient
             RewriteTokens(t, ctx);
             if (t.Count > 1 && t[0].Is("CREATE") && t[1].Is("TABLE"))
                 return CreateTable(t);
-            if (t.Count > 2 && t[0].Is("CREATE") && (t[1].Is("INDEX") || t[2].Is("INDEX")))
-            {   // CREATE [UNIQUE] INDEX ix ON t (cols) [INCLUDE (..)] [WITH (..)] [ON filegroup]
-                int open = t.FindIndex(k => k.IsSymbol("("));
-                if (open > 0) t = StripStorageOptions(t, TSqlTokenizer.MatchParen(t, open));
-            }
             if (t[0].Is("DELETE") && t.Count > 1 && !t[1].Is("FROM"))
                 t.Insert(1, Token.Word("FROM"));
             if (t[0].Is("UPDATE"))
@@ -79,21 +74,8 @@ namespace System.Data.SqlClient
                 }
                 else if (k.Is("@@IDENTITY"))
                     t[i] = new Token(TokenKind.Number, Literal(ctx.Identity), k.Leading);
-                else if (k.IsAny("CLUSTERED", "NONCLUSTERED"))
-                    t.RemoveAt(i--);
-                else if (k.Is("WITH") && Next(t, i, "(") && i + 2 < t.Count && t[i + 2].IsAny(TableHints))
-                {   // table hints: SQLite locks the whole database anyway
-                    t.RemoveRange(i, TSqlTokenizer.MatchParen(t, i + 1) - i + 1);
-                    i--;
-                }
             }
         }
-
-        static readonly string[] TableHints =
-        {
-            "NOLOCK", "ROWLOCK", "UPDLOCK", "HOLDLOCK", "READPAST", "XLOCK", "TABLOCK", "TABLOCKX", "PAGLOCK",
-            "READCOMMITTED", "READUNCOMMITTED", "REPEATABLEREAD", "SERIALIZABLE", "NOWAIT", "INDEX",
-        };
 
         static bool IsDbo(Token k) => k.IsIdentifier && k.Name.Equals("dbo", StringComparison.OrdinalIgnoreCase);
 
@@ -233,7 +215,6 @@ namespace System.Data.SqlClient
                 {
                     if (identityPk.Contains(SinglePrimaryKeyColumn(d) ?? ""))
                         continue; // now inline on the identity column
-                    StripWith(d);
                     columns.Add(TSqlTokenizer.Join(d));
                     continue;
                 }
@@ -285,10 +266,9 @@ namespace System.Data.SqlClient
                 columns.Add(TSqlTokenizer.Join(col));
             }
 
-            var tail = StripStorageOptions(t, close).Skip(close + 1).ToList();
             var result = new List<string>
             {
-                TSqlTokenizer.Join(head) + " (\r\n  " + string.Join(",\r\n  ", columns) + "\r\n)" + (tail.Count > 0 ? " " + TSqlTokenizer.Join(tail) : ""),
+                TSqlTokenizer.Join(head) + " (\r\n  " + string.Join(",\r\n  ", columns) + "\r\n)",
             };
             if (rowversions.Count > 0)
             {
@@ -318,30 +298,7 @@ namespace System.Data.SqlClient
             return cols.Count == 1 && cols[0].Count > 0 ? cols[0][0].Name : null;
         }
 
-        /// <summary>The tokens up to <paramref name="close"/>, then those after it less the storage options of SQL Server:
-        /// ON [filegroup], TEXTIMAGE_ON [..], FILESTREAM_ON [..], WITH (...), INCLUDE (...).</summary>
-        static List<Token> StripStorageOptions(List<Token> t, int close)
-        {
-            var kept = t.GetRange(0, close + 1);
-            for (int k = close + 1; k < t.Count; k++)
-            {
-                if (t[k].IsAny("ON", "TEXTIMAGE_ON", "FILESTREAM_ON") && k + 1 < t.Count) k++;
-                else if (t[k].IsAny("WITH", "INCLUDE") && k + 1 < t.Count && t[k + 1].IsSymbol("(")) k = TSqlTokenizer.MatchParen(t, k + 1);
-                else kept.Add(t[k]);
-            }
-            return kept;
-        }
-
         static bool IsTableConstraint(List<Token> d) =>
             d.Count > 0 && d[0].IsAny("CONSTRAINT", "PRIMARY", "UNIQUE", "FOREIGN", "CHECK", "INDEX");
-
-        /// <summary>Drops WITH (...) options and ON [filegroup] of a table constraint.</summary>
-        static void StripWith(List<Token> d)
-        {
-            int w = d.FindIndex(k => k.Is("WITH"));
-            if (w >= 0 && w + 1 < d.Count && d[w + 1].IsSymbol("(")) d.RemoveRange(w, TSqlTokenizer.MatchParen(d, w + 1) - w + 1);
-            int on = d.FindIndex(k => k.Is("ON"));
-            if (on >= 0 && on + 1 < d.Count && !d[on + 1].IsAny("DELETE", "UPDATE", "CONFLICT")) d.RemoveRange(on, 2);
-        }
     }
 }

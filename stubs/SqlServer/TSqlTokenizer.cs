@@ -99,13 +99,6 @@ namespace System.Data.SqlClient
                     }
                     t = new Token(TokenKind.Name, "\"" + name.ToString().Replace("\"", "\"\"") + "\"", lead.ToString(), start);
                 }
-                else if (c == '0' && (next == 'x' || next == 'X'))
-                {
-                    i += 2;
-                    while (i < n && Uri.IsHexDigit(sql[i])) i++;
-                    string hex = sql.Substring(start + 2, i - start - 2);
-                    t = new Token(TokenKind.Number, "X'" + (hex.Length % 2 == 1 ? "0" : "") + hex + "'", lead.ToString(), start);
-                }
                 else if (char.IsDigit(c) || (c == '.' && char.IsDigit(next)))
                 {
                     while (i < n && (char.IsDigit(sql[i]) || sql[i] == '.')) i++;
