@@ -1,12 +1,12 @@
 // Stand-in for SQLCMD.exe, the SQL Server command-line tool, over the SQL Server stand-in
 // (stubs/SqlServer): SQL Server and its tools cannot run here. It takes the options that
 // HandleData.ExportToSelesta passes: -S server (the stand-in's Data Source folder), -d database,
-// -U/-P login, -i script file (split on GO), -o output file (standard output without it), and the
-// output format -h-1 (no column headers), -W (trailing blanks trimmed), -w n (lines of at most n
-// characters, longer ones wrapped) and -s (column separator, "" for none). It writes the rows of
-// every result set; "(n rows affected)" is never written, as if SET NOCOUNT ON were always set.
-// Values appear as SQLCMD shows them: NULL, dates as yyyy-MM-dd HH:mm:ss.fff, binary as 0x....
-// An error goes to standard error with exit code 1.
+// -U/-P login (ignored: the stand-in has no logins), -i script file (run as one batch), -o output
+// file, and the output format -h-1 (no column headers) and -W (trailing blanks trimmed), which are
+// the only format it writes, -w n (lines of at most n characters, longer ones wrapped) and -s
+// (column separator, "" for none). It writes the rows of the script's result set, whose columns are
+// text; "(n rows affected)" is never written, as if SET NOCOUNT ON were always set. An error goes
+// to standard error with exit code 1.
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
@@ -14,7 +14,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
-using System.Text.RegularExpressions;
 
 namespace Stubs.Sqlcmd
 {
@@ -25,50 +24,24 @@ namespace Stubs.Sqlcmd
 			try
 			{
 				Dictionary<string, string> opt = ParseArgs(args);
-				if (!opt.ContainsKey("-i"))
-					throw new ArgumentException("Sqlcmd: the -i option (input file) is required.");
-
 				SqlConnectionStringBuilder csb = new SqlConnectionStringBuilder
 				{
-					DataSource = Get(opt, "-S", "."),
-					InitialCatalog = Get(opt, "-d", "master")
+					DataSource = opt["-S"],
+					InitialCatalog = opt["-d"]
 				};
-				if (opt.ContainsKey("-U"))
-				{
-					csb.UserID = opt["-U"];
-					csb.Password = Get(opt, "-P", "");
-				}
-				bool bHeaders = Get(opt, "-h", "0") != "-1";
-				bool bTrim = opt.ContainsKey("-W");
-				int iWidth = int.Parse(Get(opt, "-w", "80"), CultureInfo.InvariantCulture);
-				string sSep = Get(opt, "-s", " ");
+				int iWidth = int.Parse(opt["-w"], CultureInfo.InvariantCulture);
+				string sSep = opt["-s"];
 
 				StringBuilder sbOut = new StringBuilder();
 				using (SqlConnection conn = new SqlConnection(csb.ConnectionString))
 				{
 					conn.Open();
-					string sScript = File.ReadAllText(opt["-i"]);
-					foreach (string sBatch in Regex.Split(sScript, @"^\s*GO\s*$", RegexOptions.IgnoreCase | RegexOptions.Multiline))
-					{
-						if (sBatch.Trim().Length == 0)
-							continue;
-						using (SqlDataReader sdr = new SqlCommand(sBatch, conn).ExecuteReader())
-							do
-							{
-								if (sdr.FieldCount == 0)
-									continue;
-								if (bHeaders)
-									WriteLine(sbOut, Enumerable.Range(0, sdr.FieldCount).Select(sdr.GetName), sSep, bTrim, iWidth);
-								while (sdr.Read())
-									WriteLine(sbOut, Enumerable.Range(0, sdr.FieldCount).Select(i => Text(sdr.GetValue(i))), sSep, bTrim, iWidth);
-							} while (sdr.NextResult());
-					}
+					using (SqlDataReader sdr = new SqlCommand(File.ReadAllText(opt["-i"]), conn).ExecuteReader())
+						while (sdr.Read())
+							WriteLine(sbOut, Enumerable.Range(0, sdr.FieldCount).Select(sdr.GetString), sSep, iWidth);
 				}
 
-				if (opt.ContainsKey("-o"))
-					File.WriteAllText(opt["-o"], sbOut.ToString());
-				else
-					Console.Out.Write(sbOut.ToString());
+				File.WriteAllText(opt["-o"], sbOut.ToString());
 				return 0;
 			}
 			catch (Exception ex) when (ex is SqlException || ex is IOException || ex is UnauthorizedAccessException || ex is ArgumentException || ex is FormatException || ex is InvalidOperationException)
@@ -102,32 +75,11 @@ namespace Stubs.Sqlcmd
 			return opt;
 		}
 
-		private static string Get(Dictionary<string, string> opt, string sName, string sDefault)
+		private static void WriteLine(StringBuilder sbOut, IEnumerable<string> values, string sSep, int iWidth)
 		{
-			return opt.TryGetValue(sName, out string s) ? s : sDefault;
-		}
-
-		private static string Text(object v)
-		{
-			switch (v)
-			{
-				case DBNull _: return "NULL";
-				case DateTime d: return d.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture);
-				case bool b: return b ? "1" : "0";
-				case byte[] bytes: return "0x" + Convert.ToHexString(bytes);
-				default: return Convert.ToString(v, CultureInfo.InvariantCulture);
-			}
-		}
-
-		private static void WriteLine(StringBuilder sbOut, IEnumerable<string> values, string sSep, bool bTrim, int iWidth)
-		{
-			string sLine = string.Join(sSep, bTrim ? values.Select(s => s.TrimEnd()) : values);
-			if (bTrim)
-				sLine = sLine.TrimEnd();
+			string sLine = string.Join(sSep, values.Select(s => s.TrimEnd())).TrimEnd();
 			for (int i = 0; i < sLine.Length; i += iWidth)
 				sbOut.Append(sLine, i, Math.Min(iWidth, sLine.Length - i)).AppendLine();
-			if (sLine.Length == 0)
-				sbOut.AppendLine();
 		}
 	}
 }
