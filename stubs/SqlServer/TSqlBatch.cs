@@ -86,7 +86,6 @@ namespace System.Data.SqlClient
             {
                 SqlParameter p = parameters.Cast<SqlParameter>().FirstOrDefault(x => VarName(x.ParameterName).Equals(d.Name, StringComparison.OrdinalIgnoreCase));
                 if (p != null) vars[d.Name] = p.SqliteValue;
-                else if (d.Default != null) vars[d.Name] = Scalar(d.Default);
                 else throw new SqlException("Procedure or function '" + name + "' expects parameter '" + d.Name + "', which was not supplied.", 201);
             }
             Execute(new Parser(TSqlTokenizer.Tokenize(body)).ParseBatch());
@@ -108,53 +107,38 @@ namespace System.Data.SqlClient
 
         // ---------------------------------------------------------------- stored procedures
 
-        sealed class ProcParam { public string Name; public List<Token> Default; public bool IsOutput; }
+        sealed class ProcParam { public string Name; public bool IsOutput; }
 
-        static bool IsCreateProcedure(List<Token> t) =>
-            t.Count > 3 && ((t[0].Is("CREATE") && (t[1].IsAny("PROC", "PROCEDURE") || (t[1].Is("OR") && t[2].Is("ALTER") && t[3].IsAny("PROC", "PROCEDURE"))))
-                            || (t[0].Is("ALTER") && t[1].IsAny("PROC", "PROCEDURE")));
+        static bool IsCreateProcedure(List<Token> t) => t.Count > 3 && t[0].Is("CREATE") && t[1].Is("PROCEDURE");
 
-        /// <summary>CREATE [OR ALTER] | ALTER PROCEDURE name params AS body: stores the text of the parameters and of the body.</summary>
+        /// <summary>CREATE PROCEDURE name params AS body: stores the text of the parameters and of the body.</summary>
         void CreateProcedure(string text, List<Token> t)
         {
-            bool replace = t[0].Is("ALTER") || t[1].Is("OR");
-            int p = t[1].Is("OR") ? 4 : 2;
-            string name = t[p].Name;
-            while (p + 2 < t.Count && t[p + 1].IsSymbol(".")) { p += 2; name = t[p].Name; }
-            p++;
+            string name = t[2].Name;
+            int p = 3;
             int asAt = TSqlRewriter.FindTopLevel(t, "AS", p);
             if (asAt < 0) throw new SqlException("Incorrect syntax: CREATE PROCEDURE needs AS.", 102);
             string parameters = p < asAt ? text.Substring(t[p].Pos, t[asAt].Pos - t[p].Pos) : "";
             string body = text.Substring(t[asAt].Pos + 2);
 
             conn.Exec("CREATE TABLE IF NOT EXISTS __procedures (name nvarchar PRIMARY KEY COLLATE NOCASE, params nvarchar, body nvarchar)");
-            if (!replace)
-                using (var c = conn.NewCommand("SELECT COUNT(*) FROM __procedures WHERE name = @n"))
-                {
-                    c.Parameters.AddWithValue("@n", name);
-                    if (Convert.ToInt64(c.ExecuteScalar()) > 0)
-                        throw new SqlException("There is already an object named '" + name + "' in the database.", 2714);
-                }
-            conn.Exec("INSERT OR REPLACE INTO __procedures (name, params, body) VALUES (@n, @p, @b)", ("@n", name), ("@p", parameters), ("@b", body));
+            using (var c = conn.NewCommand("SELECT COUNT(*) FROM __procedures WHERE name = @n"))
+            {
+                c.Parameters.AddWithValue("@n", name);
+                if (Convert.ToInt64(c.ExecuteScalar()) > 0)
+                    throw new SqlException("There is already an object named '" + name + "' in the database.", 2714);
+            }
+            conn.Exec("INSERT INTO __procedures (name, params, body) VALUES (@n, @p, @b)", ("@n", name), ("@p", parameters), ("@b", body));
         }
 
         static List<ProcParam> ProcedureParameters(string text)
         {
             List<Token> t = TSqlTokenizer.Tokenize(text);
-            if (t.Count > 0 && t[0].IsSymbol("(") && TSqlTokenizer.MatchParen(t, 0) == t.Count - 1) t = t.GetRange(1, t.Count - 2);
             var list = new List<ProcParam>();
             foreach (List<Token> part in TSqlTokenizer.SplitCommas(t, 0, t.Count))
             {
                 if (part.Count == 0) continue;
-                int eq = part.FindIndex(k => k.IsSymbol("="));
-                int flag = part.FindIndex(k => k.IsAny("OUTPUT", "OUT", "READONLY"));
-                int end = flag > eq ? flag : part.Count;
-                list.Add(new ProcParam
-                {
-                    Name = part[0].Text,
-                    Default = eq >= 0 ? part.GetRange(eq + 1, end - eq - 1) : null,
-                    IsOutput = part.Any(k => k.IsAny("OUTPUT", "OUT")),
-                });
+                list.Add(new ProcParam { Name = part[0].Text, IsOutput = part.Any(k => k.Is("OUTPUT")) });
             }
             return list;
         }
@@ -361,8 +345,6 @@ namespace System.Data.SqlClient
             else if (w.Is("DEALLOCATE")) Deallocate(CursorName(t, 1));
             else if (w.Is("RAISERROR")) RaiseError(t);
             else if (w.Is("CREATE") && w1 != null && w1.Is("DATABASE")) conn.CreateDatabase(t[2].Name);
-            else if (w.IsAny("CREATE", "ALTER") && w1 != null && w1.IsAny("PROC", "PROCEDURE"))
-                throw new SqlException("'CREATE/ALTER PROCEDURE' must be the first statement in a query batch.", 111);
             else Run(t, true);
         }
 
@@ -468,7 +450,6 @@ namespace System.Data.SqlClient
 
         static string CursorName(List<Token> t, int i)
         {
-            if (i < t.Count && t[i].IsAny("GLOBAL", "LOCAL")) i++;
             if (i >= t.Count) throw new SqlException("Incorrect syntax: a cursor name is expected.", 102);
             return t[i].Name;
         }
@@ -476,15 +457,13 @@ namespace System.Data.SqlClient
         SqlCursor GetCursor(string name) =>
             conn.Cursors.TryGetValue(name, out SqlCursor c) ? c : throw new SqlException("A cursor with the name '" + name + "' does not exist.", 16916);
 
-        /// <summary>DECLARE name CURSOR [options] FOR query [FOR UPDATE | FOR READ ONLY].</summary>
+        /// <summary>DECLARE name CURSOR [options] FOR query.</summary>
         void DeclareCursor(List<Token> t)
         {
             string name = t[1].Name;
             int forAt = TSqlRewriter.FindTopLevel(t, "FOR", 2);
             if (forAt < 0) throw new SqlException("Incorrect syntax: DECLARE CURSOR needs FOR.", 102);
             List<Token> query = t.GetRange(forAt + 1, t.Count - forAt - 1);
-            int forUpdate = TSqlRewriter.FindTopLevel(query, "FOR");
-            if (forUpdate >= 0) query = query.GetRange(0, forUpdate);
             if (conn.Cursors.ContainsKey(name)) throw new SqlException("A cursor with the name '" + name + "' already exists.", 16915);
             conn.Cursors[name] = new SqlCursor { Name = name, Query = query };
         }
@@ -517,20 +496,18 @@ namespace System.Data.SqlClient
             c.Position = -1;
         }
 
-        /// <summary>FETCH [NEXT|PRIOR|FIRST|LAST] [FROM] name: locks the row, or fails with 1222
+        /// <summary>FETCH [NEXT] [FROM] name: locks the row, or fails with 1222
         /// when another connection holds it.</summary>
         void Fetch(List<Token> t)
         {
             int i = 1;
-            string direction = "NEXT";
-            if (i < t.Count && t[i].IsAny("NEXT", "PRIOR", "FIRST", "LAST")) direction = t[i++].Text.ToUpperInvariant();
+            if (i < t.Count && t[i].Is("NEXT")) i++;
             if (i < t.Count && t[i].Is("FROM")) i++;
             SqlCursor c = GetCursor(CursorName(t, i));
             if (!c.IsOpen) throw new SqlException("The cursor is not open.", 16917);
             int count = c.Rows?.Rows.Count ?? 0;
-            c.Position = direction == "FIRST" ? 0 : direction == "LAST" ? count - 1 : direction == "PRIOR" ? c.Position - 1 : c.Position + 1;
-            c.Position = Math.Max(-1, Math.Min(count, c.Position));
-            bool found = c.Position >= 0 && c.Position < count;
+            c.Position = Math.Min(count, c.Position + 1);
+            bool found = c.Position < count;
             int skip = c.LockTable != null ? 1 : 0;
             object[] row = found ? c.Rows.Rows[c.Position] : null;
 
