@@ -1,5 +1,5 @@
 // Stand-in for SQL Server (System.Data.SqlClient) over SQLite: rewrites one plain T-SQL statement into
-// SQLite: names (db.dbo.t, dbo.t, [x]), literals (N'..', 'yyyyMMdd'), functions (ISNULL, date parts,
+// SQLite: names (db.dbo.t), literals (N'..', 'yyyyMMdd'), functions (ISNULL, date parts,
 // SCOPE_IDENTITY), TOP n, DELETE t WHERE, UPDATE .. FROM .. JOIN, and CREATE TABLE (IDENTITY,
 // rowversion, case-insensitive text).
 using System.Collections.Generic;
@@ -42,19 +42,12 @@ namespace System.Data.SqlClient
             {
                 Token k = t[i];
                 bool dotBefore = i > 0 && t[i - 1].IsSymbol(".");
-                // db.dbo.table -> schema.table (or table in the own database); dbo.table -> table
+                // db.dbo.table -> schema.table (or table in the own database)
                 if (k.IsIdentifier && !dotBefore && i + 4 < t.Count && t[i + 1].IsSymbol(".") && IsDbo(t[i + 2]) && t[i + 3].IsSymbol("."))
                 {
                     string schema = ctx.SchemaOf(k.Name);
                     if (schema == null) { t.RemoveRange(i, 4); t[i].Leading = k.Leading; }
                     else { t[i] = new Token(TokenKind.Name, schema, k.Leading); t.RemoveRange(i + 1, 2); }
-                    i--;
-                    continue;
-                }
-                if (IsDbo(k) && !dotBefore && i + 2 < t.Count && t[i + 1].IsSymbol("."))
-                {
-                    t.RemoveRange(i, 2);
-                    t[i].Leading = k.Leading;
                     i--;
                     continue;
                 }
@@ -193,18 +186,10 @@ namespace System.Data.SqlClient
         static List<string> CreateTable(List<Token> t)
         {
             int open = t.FindIndex(k => k.IsSymbol("("));
-            if (open < 0) return new List<string> { TSqlTokenizer.Join(t) };
             int close = TSqlTokenizer.MatchParen(t, open);
             var head = t.GetRange(0, open);
             Token tableName = head[head.Count - 1];
-            string schema = head.Count >= 2 && head[head.Count - 2].IsSymbol(".") ? head[head.Count - 3].Text + "." : "";
             var defs = TSqlTokenizer.SplitCommas(t, open + 1, close);
-
-            // an identity column whose primary key is a table constraint gets it inline instead
-            var identityCols = new HashSet<string>(defs.Where(d => !IsTableConstraint(d) && d.Any(k => k.Is("IDENTITY"))).Select(d => d[0].Name),
-                                                   StringComparer.OrdinalIgnoreCase);
-            var identityPk = new HashSet<string>(defs.Select(SinglePrimaryKeyColumn).Where(c => c != null && identityCols.Contains(c)),
-                                                 StringComparer.OrdinalIgnoreCase);
 
             var columns = new List<string>();
             var rowversions = new List<Token>();
@@ -213,14 +198,11 @@ namespace System.Data.SqlClient
                 if (d.Count == 0) continue;
                 if (IsTableConstraint(d))
                 {
-                    if (identityPk.Contains(SinglePrimaryKeyColumn(d) ?? ""))
-                        continue; // now inline on the identity column
                     columns.Add(TSqlTokenizer.Join(d));
                     continue;
                 }
 
                 string name = d[0].Text;
-                if (d.Count > 1 && d[1].Kind == TokenKind.Name) d[1] = new Token(TokenKind.Word, d[1].Name, d[1].Leading); // [int] -> int
                 string type = d.Count > 1 && d[1].Kind == TokenKind.Word ? d[1].Text.ToLowerInvariant() : "";
                 int rest = 2;
                 if (rest < d.Count && d[rest].IsSymbol("("))
@@ -231,15 +213,13 @@ namespace System.Data.SqlClient
                 }
 
                 int identity = d.FindIndex(k => k.Is("IDENTITY"));
-                if (identity >= 0 && (d.Any(k => k.Is("PRIMARY")) || identityPk.Contains(d[0].Name)))
+                if (identity >= 0)
                 {
                     columns.Add(name + " INTEGER PRIMARY KEY AUTOINCREMENT");
                     continue;
                 }
-                if (identity >= 0)
-                    d.RemoveRange(identity, identity + 1 < d.Count && d[identity + 1].IsSymbol("(") ? TSqlTokenizer.MatchParen(d, identity + 1) - identity + 1 : 1);
 
-                if (type == "rowversion" || type == "timestamp")
+                if (type == "rowversion")
                 {
                     columns.Add(name + " " + type); // filled by the triggers, so never NOT NULL
                     rowversions.Add(d[0]);
@@ -247,19 +227,7 @@ namespace System.Data.SqlClient
                 }
 
                 var rest2 = d.GetRange(rest, d.Count - rest);
-                rest2.RemoveAll(k => k.IsAny("ROWGUIDCOL", "SPARSE", "FILESTREAM"));
-                int fk = rest2.FindIndex(k => k.Is("FOREIGN"));
-                if (fk >= 0 && fk + 1 < rest2.Count && rest2[fk + 1].Is("KEY")) rest2.RemoveRange(fk, 2);
-                int dflt = rest2.FindIndex(k => k.Is("DEFAULT"));
-                if (dflt >= 0 && dflt + 2 < rest2.Count && rest2[dflt + 1].Kind == TokenKind.Word && rest2[dflt + 2].IsSymbol("("))
-                {   // DEFAULT getdate() -> DEFAULT (getdate())
-                    int c = TSqlTokenizer.MatchParen(rest2, dflt + 2);
-                    rest2.Insert(c + 1, new Token(TokenKind.Symbol, ")", ""));
-                    rest2.Insert(dflt + 1, Token.Symbol("("));
-                }
                 bool isText = SqlValues.KindOf(type) == ColumnKind.String || type == "uniqueidentifier";
-                int collate = rest2.FindIndex(k => k.Is("COLLATE"));
-                if (collate >= 0 && collate + 1 < rest2.Count) rest2.RemoveRange(collate, 2);
                 var col = d.GetRange(0, rest);
                 if (isText) { col.Add(Token.Word("COLLATE")); col.Add(Token.Word("NOCASE")); }
                 col.AddRange(rest2);
@@ -272,33 +240,22 @@ namespace System.Data.SqlClient
             };
             if (rowversions.Count > 0)
             {
-                result.Add("CREATE TABLE IF NOT EXISTS " + schema + "__dbts (value INTEGER NOT NULL)");
-                result.Add("INSERT INTO " + schema + "__dbts (value) SELECT 0 WHERE NOT EXISTS (SELECT 1 FROM " + schema + "__dbts)");
+                result.Add("CREATE TABLE IF NOT EXISTS __dbts (value INTEGER NOT NULL)");
+                result.Add("INSERT INTO __dbts (value) SELECT 0 WHERE NOT EXISTS (SELECT 1 FROM __dbts)");
                 string table = tableName.Text, bare = tableName.Name;
                 foreach (Token rv in rowversions)
                 {
                     string col = rv.Text, set = " BEGIN UPDATE __dbts SET value = value + 1; UPDATE " + table + " SET " + col
                                                 + " = (SELECT value FROM __dbts) WHERE rowid = NEW.rowid; END";
-                    result.Add("CREATE TRIGGER " + schema + SqlConnection.Quote("__rv_ins_" + bare + "_" + rv.Name) + " AFTER INSERT ON " + table + set);
-                    result.Add("CREATE TRIGGER " + schema + SqlConnection.Quote("__rv_upd_" + bare + "_" + rv.Name) + " AFTER UPDATE ON " + table
+                    result.Add("CREATE TRIGGER " + SqlConnection.Quote("__rv_ins_" + bare + "_" + rv.Name) + " AFTER INSERT ON " + table + set);
+                    result.Add("CREATE TRIGGER " + SqlConnection.Quote("__rv_upd_" + bare + "_" + rv.Name) + " AFTER UPDATE ON " + table
                                + " WHEN NEW." + col + " IS OLD." + col + set);
                 }
             }
             return result;
         }
 
-        /// <summary>The column of a table constraint PRIMARY KEY (col), when it has just one.</summary>
-        static string SinglePrimaryKeyColumn(List<Token> d)
-        {
-            if (!IsTableConstraint(d)) return null;
-            int pk = d.FindIndex(k => k.Is("PRIMARY"));
-            int open = pk >= 0 ? d.FindIndex(pk, k => k.IsSymbol("(")) : -1;
-            if (open < 0) return null;
-            var cols = TSqlTokenizer.SplitCommas(d, open + 1, TSqlTokenizer.MatchParen(d, open));
-            return cols.Count == 1 && cols[0].Count > 0 ? cols[0][0].Name : null;
-        }
-
         static bool IsTableConstraint(List<Token> d) =>
-            d.Count > 0 && d[0].IsAny("CONSTRAINT", "PRIMARY", "UNIQUE", "FOREIGN", "CHECK", "INDEX");
+            d.Count > 0 && d[0].Is("PRIMARY");
     }
 }
