@@ -1,6 +1,6 @@
 // Stand-in for SQL Server (System.Data.SqlClient) over SQLite: cuts T-SQL text into tokens (words,
-// quoted names, strings, numbers, symbols), dropping comments, so that the batch interpreter and the
-// rewriter never look inside strings or comments.
+// strings, numbers, symbols), dropping -- comments, so that the batch interpreter and the rewriter
+// never look inside strings or comments.
 using System.Collections.Generic;
 using System.Text;
 
@@ -16,7 +16,7 @@ namespace System.Data.SqlClient
         }
 
         public readonly TokenKind Kind;
-        /// <summary>The text handed to SQLite: strings without the N prefix, [names] as "names".</summary>
+        /// <summary>The text handed to SQLite: strings without the N prefix, the names the stand-in makes in double quotes.</summary>
         public readonly string Text;
         /// <summary>The white space (comments become one space) before the token.</summary>
         public string Leading;
@@ -36,7 +36,6 @@ namespace System.Data.SqlClient
 
         public static Token Word(string text) => new Token(TokenKind.Word, text);
         public static Token Symbol(string text) => new Token(TokenKind.Symbol, text);
-        public static Token Literal(string value) => new Token(TokenKind.String, "'" + value.Replace("'", "''") + "'");
         public static Token QuotedName(string name) => new Token(TokenKind.Name, "\"" + name.Replace("\"", "\"\"") + "\"");
 
         public override string ToString() => Text;
@@ -59,18 +58,6 @@ namespace System.Data.SqlClient
                     lead.Append(' ');
                     continue;
                 }
-                if (c == '/' && next == '*')
-                {
-                    int depth = 0;
-                    do
-                    {
-                        if (i + 1 < n && sql[i] == '/' && sql[i + 1] == '*') { depth++; i += 2; }
-                        else if (i + 1 < n && sql[i] == '*' && sql[i + 1] == '/') { depth--; i += 2; }
-                        else i++;
-                    } while (depth > 0 && i < n);
-                    lead.Append(' ');
-                    continue;
-                }
 
                 int start = i;
                 Token t;
@@ -86,28 +73,9 @@ namespace System.Data.SqlClient
                     }
                     t = new Token(TokenKind.String, sql.Substring(q, i - q), lead.ToString(), start);
                 }
-                else if (c == '[' || c == '"')
-                {
-                    char close = c == '[' ? ']' : '"';
-                    var name = new StringBuilder();
-                    i++;
-                    while (true)
-                    {
-                        if (i >= n) throw new SqlException("Unclosed quoted identifier near '" + sql.Substring(start) + "'.", 105);
-                        if (sql[i] == close) { if (i + 1 < n && sql[i + 1] == close) { name.Append(close); i += 2; } else { i++; break; } }
-                        else name.Append(sql[i++]);
-                    }
-                    t = new Token(TokenKind.Name, "\"" + name.ToString().Replace("\"", "\"\"") + "\"", lead.ToString(), start);
-                }
                 else if (char.IsDigit(c) || (c == '.' && char.IsDigit(next)))
                 {
                     while (i < n && (char.IsDigit(sql[i]) || sql[i] == '.')) i++;
-                    if (i < n && (sql[i] == 'e' || sql[i] == 'E'))
-                    {
-                        int e = i + 1;
-                        if (e < n && (sql[e] == '+' || sql[e] == '-')) e++;
-                        if (e < n && char.IsDigit(sql[e])) { i = e; while (i < n && char.IsDigit(sql[i])) i++; }
-                    }
                     t = new Token(TokenKind.Number, sql.Substring(start, i - start), lead.ToString(), start);
                 }
                 else if (char.IsLetter(c) || c == '_' || c == '@' || c == '#')
