@@ -3,7 +3,6 @@
 // RAISERROR, variables, cursors, stored procedures) and hands every other statement, rewritten, to SQLite.
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Microsoft.Data.Sqlite;
 
 namespace System.Data.SqlClient
@@ -419,16 +418,7 @@ namespace System.Data.SqlClient
             if (t.Count < 2 || !t[1].IsSymbol("(")) throw new SqlException("Incorrect syntax near 'RAISERROR'.", 102);
             object[] args = Values(t, 2, TSqlTokenizer.MatchParen(t, 1));
             if (args.Length < 3) throw new SqlException("Incorrect syntax near 'RAISERROR'.", 102);
-            if (Convert.ToInt32(args[1]) <= 10) return; // informational message, not an error
-            if (args[0] is string format)
-            {
-                int next = 3;
-                string message = Regex.Replace(format, @"%%|%[-+ 0#]*\d*(\.\d+)?[sdiuxXo]",
-                                               m => m.Value == "%%" ? "%" : next < args.Length ? Convert.ToString(args[next++]) : "");
-                throw new SqlException(message, 50000);
-            }
-            int number = Convert.ToInt32(args[0]);
-            throw new SqlException("Error " + number + ".", number);
+            throw new SqlException(Convert.ToString(args[0]), 50000);
         }
 
         /// <summary>The values of the comma-separated expressions in t[from..to).</summary>
@@ -445,8 +435,6 @@ namespace System.Data.SqlClient
         }
 
         // ---------------------------------------------------------------- cursors
-
-        static readonly string[] NotAlias = { "WHERE", "INNER", "LEFT", "RIGHT", "FULL", "CROSS", "JOIN", "ON", "ORDER", "GROUP", "HAVING", "UNION", "WITH", "OUTER" };
 
         static string CursorName(List<Token> t, int i)
         {
@@ -478,18 +466,10 @@ namespace System.Data.SqlClient
             int from = TSqlRewriter.FindTopLevel(q, "FROM");
             if (q.Count > 1 && q[0].Is("SELECT") && from > 0 && from + 1 < q.Count && q[from + 1].IsIdentifier)
             {
-                int k = from + 1;
-                var parts = new List<string> { q[k].Name };
-                while (k + 2 < q.Count && q[k + 1].IsSymbol(".") && q[k + 2].IsIdentifier) { k += 2; parts.Add(q[k].Name); }
-                string table = parts[parts.Count - 1], alias = table;
-                int a = k + 1 < q.Count && q[k + 1].Is("AS") ? k + 2 : k + 1;
-                if (a < q.Count && q[a].IsIdentifier && !q[a].IsAny(NotAlias)) alias = q[a].Name;
-
-                int at = q[1].IsAny("DISTINCT", "ALL") ? 2 : 1;
-                if (q[at].Is("TOP")) at = q[at + 1].IsSymbol("(") ? TSqlTokenizer.MatchParen(q, at + 1) + 1 : at + 2;
-                q.InsertRange(at, new[] { Token.QuotedName(alias), new Token(TokenKind.Symbol, ".", ""), new Token(TokenKind.Word, "rowid", ""), Token.Symbol(",") });
+                string table = q[from + 1].Name;
+                q.InsertRange(1, new[] { Token.QuotedName(table), new Token(TokenKind.Symbol, ".", ""), new Token(TokenKind.Word, "rowid", ""), Token.Symbol(",") });
                 c.LockTable = table;
-                c.LockFile = conn.DatabaseFile(parts.Count >= 3 ? parts[0] : conn.Database);
+                c.LockFile = conn.DatabaseFile(conn.Database);
             }
             c.Rows = Run(q, false);
             c.IsOpen = true;
