@@ -10,7 +10,6 @@ namespace System.Data.SqlClient
     /// <summary>A cursor declared on a connection. FETCH locks the fetched row of the first table of its query.</summary>
     internal sealed class SqlCursor
     {
-        public string Name;
         public List<Token> Query;
         public bool IsOpen;
         public ResultSet Rows;             // the rowid of the locked table is column 0 when LockTable is set
@@ -453,7 +452,7 @@ namespace System.Data.SqlClient
             if (forAt < 0) throw new SqlException("Incorrect syntax: DECLARE CURSOR needs FOR.", 102);
             List<Token> query = t.GetRange(forAt + 1, t.Count - forAt - 1);
             if (conn.Cursors.ContainsKey(name)) throw new SqlException("A cursor with the name '" + name + "' already exists.", 16915);
-            conn.Cursors[name] = new SqlCursor { Name = name, Query = query };
+            conn.Cursors[name] = new SqlCursor { Query = query };
         }
 
         /// <summary>OPEN runs the query, with the rowid of the first table of FROM added as column 0 to key the row locks.</summary>
