@@ -52,7 +52,12 @@ namespace DRAROTEC.Touch.Data
 			SqlConnection DBCONN = string.IsNullOrEmpty(sDbEsternoName) ? OLTREDBCONN
 				: OpenConn(sDataSource, sDbEsternoName, sUserID, sPassword, Resources.USRMSGTXT_OPENOLTREDBCONN_FAILED, sbResMsg);
 			if (OLTREDBCONN == null || TOUCHDBCONN == null || USSYSDBCONN == null || DBCONN == null)
+			{
+				// Le connessioni già aperte non servono più.
+				foreach (SqlConnection CONN in new[] { OLTREDBCONN, TOUCHDBCONN, USSYSDBCONN, DBCONN })
+					CONN?.Close();
 				return null;
+			}
 
 			DAL.Oltre = new DALDatabase(OLTREDBCONN);
 			DAL.UsSys = new DALDatabase(USSYSDBCONN);

@@ -140,7 +140,7 @@ namespace DRAROTEC.Touch.Managers
 
 			if (CAUSALE == CausaleTimbratura.RipresaLavoro)
 			{
-				iOreBadgeDaModificare = InsertOraBadge(iOreBadgeCod, dtTimbratura, CausaleTimbratura.InizioLavoro, eStato, sRis40Id, sLog40Token, sbRes);
+				iOreBadgeDaModificare = InsertOraBadge(iOreBadgeCod, dtTimbratura, eStato, sRis40Id, sLog40Token, sbRes);
 				return iOreBadgeDaModificare > 0;
 			}
 
@@ -157,7 +157,7 @@ namespace DRAROTEC.Touch.Managers
 			}
 
 			if (bStartJobStandByEnabled && CAUSALE == CausaleTimbratura.FineLavoro)
-				iOreBadgeDaModificare = InsertOraBadge(iOreBadgeCod, dtTimbratura.AddMinutes(iStartJobStandByTimer), CausaleTimbratura.InizioLavoro, StatoTimbratura.Ricevuta, null, null, sbRes, true);
+				iOreBadgeDaModificare = InsertOraBadge(iOreBadgeCod, dtTimbratura.AddMinutes(iStartJobStandByTimer), StatoTimbratura.Ricevuta, null, null, sbRes, true);
 
 			return true;
 		}
@@ -185,11 +185,11 @@ namespace DRAROTEC.Touch.Managers
 		}
 
 		/// <summary>
-		/// Nuova riga aperta che riprende operaio, terminale, mansione e documento della riga
-		/// iOreBadgeCod; per le ore azienda senza documento. Restituisce il nuovo bad_cod, 0 se
+		/// Nuova riga aperta di inizio lavoro che riprende operaio, terminale, mansione e documento
+		/// della riga iOreBadgeCod; per le ore azienda senza documento. Restituisce il nuovo bad_cod, 0 se
 		/// non riesce.
 		/// </summary>
-		private int InsertOraBadge(int iOreBadgeCod, DateTime dtInizio, CausaleTimbratura CAUSALE, StatoTimbratura eStato, string sRis40Id, string sLog40Token, StringBuilder sbRes, bool bOreAzienda = false)
+		private int InsertOraBadge(int iOreBadgeCod, DateTime dtInizio, StatoTimbratura eStato, string sRis40Id, string sLog40Token, StringBuilder sbRes, bool bOreAzienda = false)
 		{
 			SqlCommand cmd = new SqlCommand((bOreAzienda
 				? "INSERT INTO ore_badge (bad_inizio, bad_causale, bad_terminale, bad_stato, bad_fl_contemporanea, ope_cod, att_ope_badge_att_cod, doc_numero) " +
@@ -198,7 +198,7 @@ namespace DRAROTEC.Touch.Managers
 				  "SELECT @bad_inizio, @bad_causale, bad_terminale, @bad_stato, bad_fl_contemporanea, ope_cod, att_ope_badge_att_cod, doc_numero, doc_anno, doc_cod FROM ore_badge WHERE bad_cod = @bad_cod")
 				+ ";\r\nSELECT SCOPE_IDENTITY()", m_DBCONN);
 			cmd.Parameters.AddWithValue("@bad_inizio", dtInizio);
-			cmd.Parameters.AddWithValue("@bad_causale", (byte)CAUSALE);
+			cmd.Parameters.AddWithValue("@bad_causale", (byte)CausaleTimbratura.InizioLavoro);
 			cmd.Parameters.AddWithValue("@bad_stato", (short)eStato);
 			cmd.Parameters.AddWithValue("@att_azienda", (short)CodiciMansionePredefiniti.Azienda);
 			cmd.Parameters.AddWithValue("@bad_cod", iOreBadgeCod);
