@@ -181,14 +181,37 @@ namespace DRAROTEC.Touch.Data
 					);
 		}
 
+		/// <summary>
+		/// Builds the query for the job's finished registrations (FineRegistrazione), whose rows
+		/// GetItemCount counts. The job code is embedded through ToSqlString.
+		/// </summary>
 		public static String GetExistsRegistrazioniToImportQuery(String sDocCod)
 		{
-			return String.Empty;
+			return String.Format(
+						@"
+							SELECT log40_cod
+								FROM log_industria_40
+								WHERE	log40_id_commessa = {0}
+									AND log40_stato_registrazione = {1}",
+						sDocCod.ToSqlString(true),
+						((int)StatiRegistrazioneI40.FineRegistrazione).ToString("D")
+					);
 		}
 
+		/// <summary>
+		/// Sets the job's finished registrations to Acquisita.
+		/// </summary>
 		public static String GetUpdateToAcquisitaSqlCmd(String sDocCod)
 		{
-			return String.Empty;
+			return String.Format(
+						@"
+							UPDATE log_industria_40 SET log40_stato_registrazione = {0}
+								WHERE	log40_id_commessa = {1}
+									AND log40_stato_registrazione = {2}",
+						((int)StatiRegistrazioneI40.Acquisita).ToString("D"),
+						sDocCod.ToSqlString(true),
+						((int)StatiRegistrazioneI40.FineRegistrazione).ToString("D")
+					);
 		}
 		#endregion
 

@@ -66,11 +66,30 @@ namespace DRAROTEC.Touch.Data
         }
 
         /// <summary>
-        /// Always returns an empty string whatever sDocCod is.
+        /// One row per sensor over the job's finished registrations (FineRegistrazione): for each
+        /// registration (token) the use runs from the smallest to the largest counter and the
+        /// duration from the first to the last timestamp, both summed over the registrations. No
+        /// table holds a unit price, so GetData reads PrezzoUnitario as 0.
         /// </summary>
         static public string GetLoadDataToImportQuery(string sDocCod)
         {
-            return String.Empty;
+            return String.Format(@"
+                SELECT SUM(REG.consumo) AS TotaleConsumoEnergiaPerSensore,
+                        SUM(REG.ore) AS OreDurataRegistrazione,
+                        sensori_industria_40.sns40_descr AS DescrizioneSensore,
+                        sensori_industria_40.ris40_cod, sensori_industria_40.sns40_cod
+                    FROM (SELECT log40_token, sns40_cod,
+                                MAX(log40_contatore_sensore) - MIN(log40_contatore_sensore) AS consumo,
+                                DATEDIFF(second, MIN(log40_timestamp), MAX(log40_timestamp)) / 3600.0 AS ore
+                            FROM log_industria_40
+                            WHERE log40_id_commessa = {0}
+                                AND log40_stato_registrazione = {1}
+                            GROUP BY log40_token, sns40_cod) REG
+                    INNER JOIN sensori_industria_40 ON REG.sns40_cod = sensori_industria_40.sns40_cod
+                    GROUP BY sensori_industria_40.sns40_cod, sensori_industria_40.ris40_cod, sensori_industria_40.sns40_descr
+                    ORDER BY sensori_industria_40.sns40_cod",
+                sDocCod.ToSqlString(true),
+                (int)LogIndustria40.StatiRegistrazioneI40.FineRegistrazione);
         }
 
         /// <summary>

@@ -355,23 +355,37 @@ namespace DRAROTEC.Touch.Tests
 		}
 
 		[Fact]
-		public void ImportazioneI40_LeQueryVuoteFallisconoComeOgniComando()
+		public void ImportazioneI40_ConsumiEOrePerSensoreSommatiSulleRegistrazioniConcluseEPoiAcquisite()
 		{
 			using (StandIn db = new StandIn())
 			{
-				db.Exec("UsSys", "INSERT INTO log_industria_40 (log40_token, log40_id_commessa, log40_stato_registrazione) VALUES ('T', 'DOC1', 2)");
+				db.Exec("UsSys", "INSERT INTO risorse_industria_40 (ris40_id, ris40_descr) VALUES (NEWID(), 'Forno')");
+				db.Exec("UsSys", "INSERT INTO sensori_industria_40 (sns40_id, sns40_id_esterno, sns40_descr, ris40_cod) VALUES (NEWID(), 'E1', 'Bruciatore', 1), (NEWID(), 'E2', 'Aspirazione', 1)");
+				// DOC-E: due registrazioni concluse (A di un'ora e mezza, B di tre quarti d'ora) e una
+				// in corso (C); DOC-N ne ha solo una in corso.
+				DateTime ORE8 = new DateTime(2024, 3, 1, 8, 0, 0);
+				db.Exec("UsSys", "INSERT INTO log_industria_40 (log40_token, log40_timestamp, log40_id_commessa, log40_stato_registrazione, log40_contatore_sensore, sns40_cod, ris40_cod) VALUES " +
+					"('A', @p0, 'DOC-E', 2, 200, 1, 1), ('A', @p0, 'DOC-E', 2, 50, 2, 1), ('A', @p1, 'DOC-E', 2, 224.5, 1, 1), ('A', @p1, 'DOC-E', 2, 59, 2, 1), " +
+					"('B', @p2, 'DOC-E', 2, 300, 1, 1), ('B', @p2, 'DOC-E', 2, 70, 2, 1), ('B', @p3, 'DOC-E', 2, 310, 1, 1), ('B', @p3, 'DOC-E', 2, 73, 2, 1), " +
+					"('C', @p3, 'DOC-E', 1, 400, 1, 1), ('D', @p0, 'DOC-N', 1, 10, 1, 1)",
+					ORE8, ORE8.AddMinutes(90), ORE8.AddHours(6), ORE8.AddHours(6.75));
 				StringBuilder sbResMsg = new StringBuilder();
 
-				Assert.Empty(db.Data.LoadI40DataToImport("DOC1", sbResMsg));
-				Assert.StartsWith(Environment.NewLine + "Lettura dal database non riuscita (registrazioni Industria 4.0).", sbResMsg.ToString());
-				Assert.Empty(db.Data.LoadI40DataToImport("DOC1", null));
+				Assert.True(db.Data.ExistsRegistrazioniIndustria40("DOC-E"));
+				Assert.False(db.Data.ExistsRegistrazioniIndustria40("DOC-N"));
+				Assert.Empty(db.Data.LoadI40DataToImport("DOC-N", sbResMsg));
 
-				Assert.False(db.Data.ExistsRegistrazioniIndustria40("DOC1"));
+				List<RegistrazioneDatiI40> RIGHE = db.Data.LoadI40DataToImport("DOC-E", sbResMsg);
+				Assert.Equal(0, sbResMsg.Length);
+				Assert.Equal(new[] { "Consumo energia - Bruciatore (Q.ta in kw/h) 34.5 2.25 0 1 1", "Consumo energia - Aspirazione (Q.ta in kw/h) 12 2.25 0 1 2" },
+					RIGHE.Select(R => string.Join(" ", R.Descrizione, R.TotaleConsumoEnergiaPerSensore.ToString(System.Globalization.CultureInfo.InvariantCulture),
+						R.OreDurataRegistrazione.ToString(System.Globalization.CultureInfo.InvariantCulture), R.PrezzoUnitario, R.Ris40Cod, R.Sns40Cod)));
 
-				sbResMsg.Clear();
-				Assert.False(db.Data.UpdateStatoRegistrazioneI40("DOC1", sbResMsg));
-				Assert.StartsWith(Environment.NewLine + "Impossibile salvare registrazioni Industria 4.0.", sbResMsg.ToString());
-				Assert.Equal(2, Convert.ToInt32(db.Scalar("UsSys", "SELECT log40_stato_registrazione FROM log_industria_40")));
+				Assert.True(db.Data.UpdateStatoRegistrazioneI40("DOC-E", sbResMsg));
+				Assert.Equal(new[] { "A 3", "B 3", "C 1", "D 1" }, Righe(db, "SELECT DISTINCT log40_token, log40_stato_registrazione FROM log_industria_40 ORDER BY log40_token"));
+				Assert.False(db.Data.ExistsRegistrazioniIndustria40("DOC-E"));
+				Assert.False(db.Data.UpdateStatoRegistrazioneI40("DOC-N", sbResMsg));
+				Assert.EndsWith("modificati da un altro utente.", sbResMsg.ToString());
 			}
 		}
 
