@@ -482,10 +482,14 @@ namespace DRAROTEC.Touch.Tests
 			using (StandIn db = new StandIn())
 			{
 				Anagrafiche(db, "Oltre");
-				Timbratura(db, "Oltre", BIANCHI, CAUSALE.FineLavoro, new DateTime(2024, 3, 10, 9, 5, 0));
-				Timbratura(db, "Oltre", ROSSI, CAUSALE.InizioLavoro, new DateTime(2024, 3, 10, 7, 30, 0));
-				Timbratura(db, "Oltre", ROSSI, CAUSALE.PausaLavoro, new DateTime(2024, 3, 10, 8, 0, 0));
-				Timbratura(db, "Oltre", ROSSI, CAUSALE.FineLavoro, new DateTime(2024, 3, 10, 8, 30, 0), wStato: 1);
+				// Rossi: un lavoro finito e uno in pausa; Bianchi: l'entrata e un lavoro aperto. Le righe
+				// non ricevute o senza inizio non si esportano.
+				DateTime GIORNO = new DateTime(2024, 3, 10);
+				Timbratura(db, "Oltre", ROSSI, CAUSALE.FineLavoro, GIORNO.AddHours(7.5), GIORNO.AddMinutes(9 * 60 + 5));
+				Timbratura(db, "Oltre", ROSSI, CAUSALE.PausaLavoro, GIORNO.AddMinutes(9 * 60 + 10), GIORNO.AddHours(10));
+				Timbratura(db, "Oltre", BIANCHI, CAUSALE.InizioLavoro, GIORNO.AddMinutes(8 * 60 + 15));
+				Timbratura(db, "Oltre", BIANCHI, CAUSALE.Entrata, GIORNO.AddHours(7));
+				Timbratura(db, "Oltre", ROSSI, CAUSALE.FineLavoro, GIORNO.AddHours(8), GIORNO.AddHours(8.5), wStato: 1);
 				Timbratura(db, "Oltre", ROSSI, CAUSALE.Entrata, null);
 				string sOut = Path.Combine(db.Folder, "selesta.txt");
 				string sDefault = Path.Combine(AppContext.BaseDirectory, R.APPSTR_SELESTA_DEF_FILENAME);
@@ -497,12 +501,13 @@ namespace DRAROTEC.Touch.Tests
 				{
 					Assert.True(db.Data.ExportToSelesta(db.Folder, StandIn.User, StandIn.Password, "Oltre", sOut, sb), sb.ToString());
 					Assert.Equal(NL + R.USRMSGTXT_EXPORT_DETT.Replace(R.APPSTR_PLACEHOLDER_PARAM1, sOut), sb.ToString());
-					Assert.Equal(new[] { "0300000001202403100730002000012305", "0300000001202403100800002200000000", "0300000002202403100905002100012300" },
+					Assert.Equal(new[] { "0300000002202403100700000100000000", "0300000001202403100730002000012305", "0300000002202403100815002000012305",
+						"0300000001202403100905002100012300", "0300000001202403100910002000012305", "0300000001202403101000002200000000" },
 						File.ReadAllLines(sOut));
 
 					sb.Clear();
 					Assert.True(db.Data.ExportToSelesta(db.Folder, StandIn.User, StandIn.Password, "Oltre", "", sb), sb.ToString());
-					Assert.Equal(3, File.ReadAllLines(sDefault).Length);
+					Assert.Equal(6, File.ReadAllLines(sDefault).Length);
 
 					sb.Clear();
 					Assert.False(db.Data.ExportToSelesta(db.Folder, StandIn.User, StandIn.Password, "Manca", sOut, sb));
