@@ -11,8 +11,8 @@ namespace DRAROTEC.Data
 	{
 		#region Testi SQL
 		/// <summary>
-		/// Letterale SQL di testo: con bQuoted tra apici, e in ogni caso con gli apici raddoppiati
-		/// (O'Neil diventa 'O''Neil'). null diventa NULL, o una stringa vuota senza apici.
+		/// Letterale SQL di testo: con bQuoted tra apici e con gli apici raddoppiati (O'Neil diventa
+		/// 'O''Neil'), null NULL; senza bQuoted il testo com'è, null una stringa vuota.
 		/// </summary>
 		public static string ToSqlString(this string s, bool bQuoted = true)
 		{
@@ -20,7 +20,7 @@ namespace DRAROTEC.Data
 				return bQuoted ? "NULL" : string.Empty;
 
 			string sEscaped = s.Replace("'", "''");
-			return bQuoted ? "'" + sEscaped + "'" : sEscaped;
+			return bQuoted ? "'" + sEscaped + "'" : s;
 		}
 
 		/// <summary>

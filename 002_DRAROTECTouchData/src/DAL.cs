@@ -19,8 +19,8 @@ namespace DRAROTEC.Touch.Data
 	}
 
 	/// <summary>
-	/// Esegue i comandi su una connessione aperta; gli errori finiscono nel messaggio, indicati
-	/// con la descrizione dell'entità passata dal chiamante.
+	/// Esegue i comandi su una connessione aperta; gli errori finiscono nel messaggio, quelli di
+	/// scrittura indicati con la descrizione dell'entità passata dal chiamante.
 	/// </summary>
 	public class DALDatabase
 	{
@@ -53,7 +53,7 @@ namespace DRAROTEC.Touch.Data
 			{
 				if (cmd != null && cmd.Connection != SqlConn)
 					cmd.Connection.Close();
-				sbResMsg.AppendLine().Append(string.Format(Resources.USRMSGTXT_READ_DB_FAILED, sEntityDescr)).AppendLine().Append(ex.Message);
+				sbResMsg.AppendLine().Append(Resources.USRMSGTXT_READ_DB_FAILED).AppendLine().Append(ex.Message);
 				return null;
 			}
 		}
@@ -74,7 +74,7 @@ namespace DRAROTEC.Touch.Data
 			{
 				if (cmd != null && cmd.Connection != SqlConn)
 					cmd.Connection.Close();
-				sbResMsg.AppendLine().Append(string.Format(Resources.USRMSGTXT_READ_DB_FAILED, sStoredProcName)).AppendLine().Append(ex.Message);
+				sbResMsg.AppendLine().Append(Resources.USRMSGTXT_READ_DB_FAILED).AppendLine().Append(ex.Message);
 				return null;
 			}
 		}

@@ -142,7 +142,7 @@ namespace DRAROTEC.Touch.Data
 			}
 			catch (SqlException ex)
 			{
-				sbResMsg.AppendLine().Append(string.Format(Resources.USRMSGTXT_READ_DB_FAILED, Resources.APPSTR_BO_DESCR_TERMINALI)).AppendLine().Append(ex.Message);
+				sbResMsg.AppendLine().Append(Resources.USRMSGTXT_READ_DB_FAILED).AppendLine().Append(ex.Message);
 				return false;
 			}
 		}
@@ -173,7 +173,7 @@ namespace DRAROTEC.Touch.Data
 			}
 			catch (SqlException ex)
 			{
-				sbResMsg.AppendLine().Append(string.Format(Resources.USRMSGTXT_READ_DB_FAILED, Resources.APPSTR_BO_DESCR_TERMINALI)).AppendLine().Append(ex.Message);
+				sbResMsg.AppendLine().Append(Resources.USRMSGTXT_READ_DB_FAILED).AppendLine().Append(ex.Message);
 				return false;
 			}
 		}

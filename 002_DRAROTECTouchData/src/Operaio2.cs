@@ -906,6 +906,7 @@ namespace DRAROTEC.Touch.Data
    IsCancellato = DATAREADER.GetColumnValue<bool>("ope_fl_cancellato", false);
    OpeKey = DATAREADER.GetColumnValue<int>("ope_key", 0);
    AttOpeKey = DATAREADER.GetColumnValue<int>("att_ope_key", 0);
+   AttOpeDescr = DATAREADER.GetColumnValue<string>("att_ope_descr", null);
    IdTerminale = DATAREADER.GetColumnValue<string>("ope_machine_id", null);
    // A NULL share reads as 0, which makes the record impiegato only.
    OpeOreProdPerc = DATAREADER.GetColumnValue<Double>("ope_ore_prod_perc", 0);

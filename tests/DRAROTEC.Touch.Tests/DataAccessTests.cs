@@ -85,7 +85,7 @@ namespace DRAROTEC.Touch.Tests
 
 				db.Exec("Oltre", "DROP TABLE attivita_operai");
 				Assert.False(db.Data.ExistAttKey(5, sbResMsg));
-				Assert.StartsWith("Lettura dal database non riuscita", sbResMsg.ToString());
+				Assert.StartsWith("Lettura dal database non riuscita." + Environment.NewLine, sbResMsg.ToString());
 			}
 		}
 

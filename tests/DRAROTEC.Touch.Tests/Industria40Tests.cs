@@ -162,7 +162,7 @@ namespace DRAROTEC.Touch.Tests
 				db.Exec("Oltre", "DROP TABLE documenti");
 				Assert.True(db.Data.LoadRisorsaI40Info(CABINA, sbResMsg));
 				Assert.False(db.Data.LoadRisorsaI40Info(FORNO, sbResMsg));
-				Assert.StartsWith(Environment.NewLine + "Lettura dal database non riuscita (risorse Industria 4.0).", sbResMsg.ToString());
+				Assert.StartsWith(Environment.NewLine + "Lettura dal database non riuscita." + Environment.NewLine, sbResMsg.ToString());
 			}
 		}
 

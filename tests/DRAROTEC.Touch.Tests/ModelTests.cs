@@ -100,11 +100,12 @@ namespace DRAROTEC.Touch.Tests
 			Assert.Equal("Nessun filtro applicato", FILTRI.Descrizione);
 
 			FILTRI.DescrizioneVeicolo = "Panda";
+			FILTRI.NominativoCliente = "D'Angelo";
 			FILTRI.IsEnabledDataEntrataFilter = true;
 			FILTRI.PeriodoDataEntrata = PeriodoDataEntrataTypes.SceltaUtente;
 			FILTRI.DaDataEntrata = new DateTime(2026, 3, 1);
 			FILTRI.ADataEntrata = null;
-			Assert.Contains("Veicolo Panda", FILTRI.Descrizione);
+			Assert.Contains("Veicolo Panda; Cliente D'Angelo; ", FILTRI.Descrizione);
 			Assert.Contains("Data Entrata Dal " + new DateTime(2026, 3, 1).ToShortDateString() + " Al --/--/----", FILTRI.Descrizione);
 		}
 
