@@ -751,13 +751,14 @@ namespace DRAROTEC.Touch.Data
             
             #region Filtro stato pratica
 
-            // -1 means no selection; it is replaced with a default before the clause is built.
-            // These assignments go through the property setters, so building the filter raises
-            // PropertyChanged and changes what Descrizione and a later save show.
+            // -1 means no selection; it is replaced with the pair Init uses (index 1, open case)
+            // before the clause is built. These assignments go through the property setters, so
+            // building the filter raises PropertyChanged and changes what Descrizione and a later
+            // save show.
             if (StatiPraticaSelectedIndex == -1)
             {
-                StatiPraticaSelectedString = Resources.APPSTR_LAV_IN_CORSO;
-                StatiPraticaSelectedIndex = 3;
+                StatiPraticaSelectedString = Resources.APPSTR_PRATICA_APERTA;
+                StatiPraticaSelectedIndex = 1;
             }
 
             if (StatiPraticaSelectedIndex > 0)

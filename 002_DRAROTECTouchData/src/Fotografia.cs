@@ -985,7 +985,7 @@ namespace DRAROTEC.Touch.Data
             }
             catch (ImageManagerException exc)
             {
-                exc.UserMessage.Replace(Resources.APPSTR_PLACEHOLDER_PARAM1, "");
+                exc.UserMessage = exc.UserMessage.Replace(Resources.APPSTR_PLACEHOLDER_PARAM1, "");
                 OnException(exc);
             }
             catch (InsufficientMemoryException exc)

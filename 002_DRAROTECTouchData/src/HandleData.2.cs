@@ -103,7 +103,7 @@ namespace DRAROTEC.Touch.Data
 
             sbSql.Append("UPDATE ore_badge ")
             .Append("SET bad_fine = ").Append("Now()")
-            .Append(", bad_causale = ").Append(Convert.ToByte(CausaleTimbratura.FineLavoro))
+            .Append(", bad_causale = ").Append(Convert.ToByte(CAUSALE))
             .Append(" WHERE bad_cod = ")
             .Append(CommessaInLav.OreBadgeCod.ToString());
 
@@ -698,15 +698,14 @@ namespace DRAROTEC.Touch.Data
                     nScopeIdn = null;
                     bRes = DAL.UsSys.Save(SENS_I40.GetSaveSQLCmd(), out nScopeIdn, sbResMsg, true);
 
-                    // A failed delete stops deletions, but the loop below still runs and
-                    // overwrites bRes, so a later success can hide the earlier failure.
+                    // A failed delete stops deletions, and the sensors below are then not saved.
                     if (!bRes) break;
                 }
 
                 // 2. si memorizzano le sotto-risore ancora attive e quelle nuove
                 foreach (SensoreI40 SENS_I40 in RISORSA_I40.SensoriPerRisorsaI40)
                 {
-                    if (SENS_I40 == null) break;
+                    if (SENS_I40 == null || !bRes) break;
 
                     //se devo salvare
                     if (SENS_I40.HasToSave)

@@ -728,7 +728,7 @@ namespace DRAROTEC.Touch.Data
                 }
                 else
                 {
-                    DbDataReader readerData = m_DbHandler.ReadOltreDbData(sbSQLCmnd.ToString());
+                    using DbDataReader readerData = m_DbHandler.ReadOltreDbData(sbSQLCmnd.ToString());
                     // In report mode the result is true when any row exists, and each row adds one
                     // line to sbResMsg, e.g. "INIZIO: 10/03/2024 07:30 - OPERATORE: ...".
                     bResult = readerData.HasRows;

@@ -590,10 +590,9 @@ namespace DRAROTEC.Touch.Data
   public string FormaStringaToCode()
   {
    var sb = new StringBuilder();
-   // OpeNome and CodFisc must be non-null here, since ToUpper is called on them directly; GetData
-   // can set them to null from a NULL column.
-   sb.Append(OpeNome.ToUpper()).
-    Append(CodFisc.ToUpper()).
+   // GetData can set OpeNome and CodFisc to null from a NULL column: a null adds nothing.
+   sb.Append(OpeNome?.ToUpper()).
+    Append(CodFisc?.ToUpper()).
     Append(DataNascita.ToShortDateString(true));
    return sb.ToString();
   }
@@ -636,8 +635,14 @@ namespace DRAROTEC.Touch.Data
 
   public void SetMansPerOpePerRepCorr(string strRepCod, CAttivitaOperaiList lstAllMans, bool bForzaResetCorr)
   {
-   // Unlike the terminal variant, all department links are dropped, not only those for strRepCod.
-   m_lstRepOpeMansCorr.Clear();
+   // 1) Elimina le corrispondenze precedenti che riguardano questo operaio per questo reparto
+   for(int iCorr = 0; iCorr < m_lstRepOpeMansCorr.Count;)
+   {
+    if(m_lstRepOpeMansCorr[iCorr].CorrId0 == strRepCod)
+     m_lstRepOpeMansCorr.RemoveAt(iCorr);
+    else
+     iCorr++;
+   }
 
    // 2) Riscrive le corrispondenze per questo operaio per questa causale
    foreach(AttivitaOperai TempMans in lstAllMans)
@@ -871,7 +876,7 @@ namespace DRAROTEC.Touch.Data
 
    try
    {
-    SqlCommand sqlCmd = new SqlCommand(sbQuery.ToString(), OLTREDBCONN);
+    using SqlCommand sqlCmd = new SqlCommand(sbQuery.ToString(), OLTREDBCONN);
     sqlCmd.Parameters.Add(
      "@IMAGE",
      SqlDbType.Image,
@@ -930,17 +935,19 @@ namespace DRAROTEC.Touch.Data
      // Tentativo di caricare l'immagine dal DB
      try
      {
-      // A failed thumbnail load is reported through sbRes but leaves bHasImage true, so the
-      // generic image is not loaded for that row and GetData still returns true.
+      // A failed thumbnail load is reported through sbRes and turns bHasImage false, so the
+      // generic image is loaded for that row; GetData still returns true.
       ItemImageSource = ImageManager.GetThumbnail(DATAREADER.GetStream(iImageColInd), 128);
      }
      catch(ImageManagerException ex)
      {
       sbRes.Append(ex.UserMessage.Replace(Resources.APPSTR_PLACEHOLDER_PARAM1, "Operatore"));
+      bHasImage = false;
      }
      catch(InvalidCastException ex)
      {
       sbRes.Append(ex.Message);
+      bHasImage = false;
      }
     }
    }

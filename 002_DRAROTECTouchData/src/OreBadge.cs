@@ -118,9 +118,9 @@ namespace DRAROTEC.Touch.Data
 		}
 
 		/// <summary>
-		/// Only the clock hour and minute differences are used, and the dates are ignored. For
-		/// example, 22:30 to 01:15 the next day gives -21h -15m, which is a negative TimeSpan. If
-		/// the end is missing or not after the start, the result is zero.
+		/// The elapsed hours and minutes, counting the days between the dates and ignoring the
+		/// seconds. For example, 22:30 to 01:15 the next day gives 2h 45m. If the end is missing or
+		/// not after the start, the result is zero.
 		/// </summary>
 		public TimeSpan Durata
 		{
@@ -133,7 +133,7 @@ namespace DRAROTEC.Touch.Data
 				{
 					if (Fine > Inizio)
 					{
-						oreDiff = ((DateTime)Fine).Hour - ((DateTime)Inizio).Hour;
+						oreDiff = (((DateTime)Fine).Date - ((DateTime)Inizio).Date).Days * 24 + ((DateTime)Fine).Hour - ((DateTime)Inizio).Hour;
 						minDiff = ((DateTime)Fine).Minute - ((DateTime)Inizio).Minute;
 					}
 				}
@@ -368,9 +368,7 @@ namespace DRAROTEC.Touch.Data
 		}
 
 		/// <summary>
-		/// The end must come after the start, on the same day of month or the next. Comparing only
-		/// Day means 1 March against 28 February fails, because AddDays(1) gives 1 only at the end
-		/// of the month.
+		/// The end must come after the start, on the same date or the next.
 		/// </summary>
 		public bool HasTimbratureCompilateECoerenti
 		{
@@ -378,8 +376,8 @@ namespace DRAROTEC.Touch.Data
 			{
 				if (Fine != null && Inizio != null
 					&& Fine > Inizio
-					&& (((DateTime)Fine).Day == ((DateTime)Inizio).Day
-						|| ((DateTime)Fine).Day == ((DateTime)Inizio).AddDays(1).Day)
+					&& (((DateTime)Fine).Date == ((DateTime)Inizio).Date
+						|| ((DateTime)Fine).Date == ((DateTime)Inizio).AddDays(1).Date)
 				   )
 					return true;
 

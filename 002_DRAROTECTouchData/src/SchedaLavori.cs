@@ -270,7 +270,7 @@ namespace DRAROTEC.Touch.Data
 			{
 				if (doc_note != value)
 				{
-					IsModified = doc_note != null;
+					IsModified = true;
 					doc_note = value;
 					OnPropertyChanged("Note");
 				}

@@ -46,7 +46,7 @@ namespace DRAROTEC.Touch.Data
                 // an item; an empty list returns null.
                 if (Count > 0)
                 {
-                    TipologiaLav Default = this.FirstOrDefault(tipl => tipl.IsDefault);
+                    TipologiaLav Default = this.FirstOrDefault(tipl => tipl != null && tipl.IsDefault);
                     if (Default == null)
                     {
                         Default = this[0];

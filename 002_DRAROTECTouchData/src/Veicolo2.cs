@@ -98,7 +98,7 @@ namespace DRAROTEC.Touch.Data
 			{
 				if (vei_num_sma != value)
 				{
-					IsModified = vei_num_sma != 0;
+					IsModified = true;
 					vei_num_sma = value;
 
 					OnPropertyChanged("TipoSmalto");
@@ -240,6 +240,7 @@ namespace DRAROTEC.Touch.Data
 			{
 				if (vei_telaio != value)
 				{
+					IsModified = true;
 					vei_telaio = value;
 					OnPropertyChanged("Telaio");
 					OnPropertyChanged("TelaioVerbose");

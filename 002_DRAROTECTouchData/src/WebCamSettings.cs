@@ -412,6 +412,7 @@ namespace DRAROTEC.Touch.Data
 
 		public bool SaveState(StringBuilder sbResMsg)
 		{
+			StateSaved = false;
 			try
 			{
 				// FileMode.Create replaces any existing file.
@@ -462,8 +463,7 @@ namespace DRAROTEC.Touch.Data
 			{
 				sbResMsg.Append(UnauthAccessExc.Message);
 			}
-			// StateSaved is set to true only on a successful write, and nothing here sets it back
-			// to false.
+			// StateSaved is cleared first and set to true only on a successful write.
 			return StateSaved;
 		}
 

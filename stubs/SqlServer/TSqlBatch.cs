@@ -1,6 +1,6 @@
 // Stand-in for SQL Server (System.Data.SqlClient) over SQLite: a small T-SQL batch interpreter. It
 // splits a batch into statements, runs the control flow itself (IF/ELSE, BEGIN..END, TRY/CATCH,
-// RAISERROR, variables, cursors, stored procedures) and hands every other statement, rewritten, to SQLite.
+// RAISERROR, THROW, variables, cursors, stored procedures) and hands every other statement, rewritten, to SQLite.
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Data.Sqlite;
@@ -342,6 +342,7 @@ namespace System.Data.SqlClient
             else if (w.Is("CLOSE")) CloseCursor(CursorName(t, 1));
             else if (w.Is("DEALLOCATE")) Deallocate(CursorName(t, 1));
             else if (w.Is("RAISERROR")) RaiseError(t);
+            else if (w.Is("THROW")) throw conn.CurrentError ?? new SqlException("THROW without parameters must be inside a CATCH block.", 10704);
             else if (w.Is("CREATE") && w1 != null && w1.Is("DATABASE")) conn.CreateDatabase(t[2].Name);
             else Run(t, true);
         }

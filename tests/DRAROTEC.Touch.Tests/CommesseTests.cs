@@ -285,6 +285,7 @@ namespace DRAROTEC.Touch.Tests
 
 				SCHEDA.Note = "Altra nota";
 				Assert.True(SCHEDA.IsModified);
+				Assert.True(new SchedaLavori { Note = "Prima nota" }.IsModified);
 			}
 		}
 
@@ -325,6 +326,10 @@ namespace DRAROTEC.Touch.Tests
 					Assert.Equal(DateTime.Today, sdr.GetDateTime(4).Date);
 				}
 				Assert.Equal(0, sbResMsg.Length);
+
+				// Anche il solo telaio, o lo smalto che prima era nessuno, sono modifiche da salvare.
+				Assert.True(new Veicolo2 { Telaio = "ZFA999" }.IsModified);
+				Assert.True(new Veicolo2 { TipoSmalto = SmaltoTypes.Perlato }.IsModified);
 			}
 		}
 		#endregion

@@ -204,13 +204,18 @@ namespace DRAROTEC.Touch.Tests
 				Assert.False(db.Data.Save(E1, sbResMsg));
 				Assert.Equal(Environment.NewLine + DUPLICATO + Environment.NewLine + DUPLICATO, sbResMsg.ToString());
 
-				// Un altro errore (la risorsa non esiste) è ignorato dal CATCH: nessuna riga, nessun codice.
+				// Un altro errore (la risorsa non esiste, l'identificativo esterno manca) è rilanciato dal CATCH.
 				sbResMsg.Clear();
 				SensoreI40 ORFANO = Sensore("O1", "Orfano", null);
 				ORFANO.Ris40Cod = 99;
-				Assert.True(db.Data.Save(ORFANO, sbResMsg));
+				Assert.False(db.Data.Save(ORFANO, sbResMsg));
 				Assert.Equal((short?)0, ORFANO.Sns40Cod);
 				Assert.True(ORFANO.IsNew);
+				E1.IdEsterno = null;
+				Assert.False(db.Data.Save(E1, sbResMsg));
+				Assert.DoesNotContain(DUPLICATO, sbResMsg.ToString());
+				Assert.Equal(new[] { "1 T1b", "2 E1" }, Righe(db, "SELECT sns40_cod, sns40_id_esterno FROM sensori_industria_40 ORDER BY sns40_cod"));
+				sbResMsg.Clear();
 
 				T1.IsDeleted = true;
 				Assert.True(db.Data.Save(T1, sbResMsg));

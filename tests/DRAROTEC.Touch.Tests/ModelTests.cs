@@ -59,14 +59,15 @@ namespace DRAROTEC.Touch.Tests
 			FILTRI.TargaVeicolo = "AB'1";
 			FILTRI.RepartiSelectedIndex = 3;
 			FILTRI.RepartiSelectedCod = 7;
-			FILTRI.StatiPraticaSelectedIndex = 0;
+			FILTRI.StatiPraticaSelectedIndex = -1;
+			FILTRI.StatiPraticaSelectedString = "x";
 			FILTRI.StatiLavorazioneSelectedIndex = -1;
 			FILTRI.StatiLavorazioneSelectedString = "x";
 			string sFiltro = FILTRI.GetSqlFilterCmd(false);
 
 			Assert.Equal(Environment.NewLine + "AND vei_targa LIKE '%AB''1%' " + Environment.NewLine + "AND reparti_x_tipolav.rep_cod = 7 "
-				+ Environment.NewLine + "AND pra_stato_lavorazione = 'Lavorazioni in corso' ", sFiltro);
-			Assert.Equal(2, FILTRI.StatiLavorazioneSelectedIndex);
+				+ Environment.NewLine + "AND pra_stato = 'Aperta' " + Environment.NewLine + "AND pra_stato_lavorazione = 'Lavorazioni in corso' ", sFiltro);
+			Assert.Equal((1, 2), (FILTRI.StatiPraticaSelectedIndex, FILTRI.StatiLavorazioneSelectedIndex));
 		}
 
 		[Fact]

@@ -162,6 +162,8 @@ namespace DRAROTEC.Touch.Tests
 				Assert.Equal("ROSSI MARIORSSMRA80C05H501U05/03/1980", OPERAIO.FormaStringaToCode());
 				OPERAIO.DataNascita = null;
 				Assert.Equal("ROSSI MARIORSSMRA80C05H501U", OPERAIO.FormaStringaToCode());
+				OPERAIO.CodFisc = null;
+				Assert.Equal("ROSSI MARIO", OPERAIO.FormaStringaToCode());
 			}
 			finally
 			{
@@ -350,6 +352,8 @@ namespace DRAROTEC.Touch.Tests
 			// Le corrispondenze dell'operaio nascono, come nel programma, dalle mansioni segnate.
 			OPERAIO.SetMansCorr("7", MANSIONI, false);
 			OPERAIO.SetMansPerOpePerRepCorr("3", new CAttivitaOperaiList(new List<AttivitaOperai> { LATTONIERE }), false);
+			OPERAIO.SetMansPerOpePerRepCorr("4", new CAttivitaOperaiList(new List<AttivitaOperai> { VERNICIATORE }), false);
+			Assert.Equal(new[] { "3|12|5", "4|12|6" }, OPERAIO.MansioniPerOperaioPerReparto.Select(C => C.CorrId0 + "|" + C.CorrId1 + "|" + C.CorrId2));
 			Assert.Equal(new[] { "7|12|5", "7|12|6" }, OPERAIO.MansioniPerOperaioPerTerminale.Select(C => C.CorrId0 + "|" + C.CorrId1 + "|" + C.CorrId2));
 
 			MANSIONI.SetHaCorrispondenzeStatus(OPERAIO, new Terminale { TermCod = 7 });

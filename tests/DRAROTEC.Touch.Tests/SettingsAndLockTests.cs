@@ -80,6 +80,10 @@ namespace DRAROTEC.Touch.Tests
 				WebCamSettings senzaCartella = WebCamSettings.LoadState(Path.Combine(sDir, "no", "x.Dat"), sb);
 				Assert.Equal("*.jpg", senzaCartella.FileWatcherFilter);
 				Assert.NotEqual("", sb.ToString());
+
+				// Un salvataggio non riuscito dopo uno riuscito dà false.
+				ws.ObjectFileName = Path.Combine(sDir, "no", "x.Dat");
+				Assert.False(ws.SaveState(sb));
 			}
 			finally
 			{

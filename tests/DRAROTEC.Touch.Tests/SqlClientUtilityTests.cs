@@ -10,15 +10,15 @@ namespace DRAROTEC.Touch.Tests
 	public class SqlClientUtilityTests
 	{
 		[Fact]
-		public void ExecuteSql_SplitsOnEveryGoAndStopsAtTheFirstFailingBatch()
+		public void ExecuteSql_SplitsOnEveryGoLineAndStopsAtTheFirstFailingBatch()
 		{
 			using (StandIn db = new StandIn(false))
 			using (SqlConnection conn = db.Open("Oltre"))
 			{
-				string sScript = "CREATE TABLE prova (n int)\r\nGO\r\nINSERT INTO prova VALUES (1)\r\ngo\r\nINSERT INTO manca VALUES (1)\r\nGo\r\nINSERT INTO prova VALUES (2)";
+				string sScript = "CREATE TABLE prova (n int, t varchar(20))\r\nGO\r\nINSERT INTO prova VALUES (1, 'go on') -- go\r\n  go  \r\nINSERT INTO manca VALUES (1)\r\nGo\r\nINSERT INTO prova VALUES (2, '')";
 
 				Assert.Throws<SqlException>(() => SqlClientUtility.ExecuteSql(conn, sScript));
-				Assert.Equal(1L, db.Scalar("Oltre", "SELECT COUNT(*) FROM prova"));
+				Assert.Equal("go on", db.Scalar("Oltre", "SELECT t FROM prova"));
 			}
 		}
 

@@ -169,6 +169,11 @@ namespace DRAROTEC.Touch.Tests
 				Assert.InRange((DateTime)db.Scalar("Esterno", "SELECT bad_fine FROM ore_badge WHERE bad_cod = @p0", iLav), dtPrima, DateTime.Now);
 				Assert.Matches("^0300000001[0-9]{12}002100012300$", Assert.Single(File.ReadAllLines(sFile)));
 
+				// La pausa si registra con la sua causale.
+				int iPausa = Timbratura(db, "Esterno", ROSSI, CAUSALE.InizioLavoro, DateTime.Now.AddHours(-1));
+				Assert.True(db.Data.RegistraFineLavoro(FINE, true, sFile, 3, ROSSI, Lavorazione(iPausa), sb, CAUSALE.PausaLavoro));
+				Assert.Equal("22|0", Righe(db, "Esterno", STATO, iPausa));
+
 				// Nessuna riga aggiornata: la fine era già registrata.
 				Assert.True(db.Data.RegistraFineLavoro(FINE, true, sFile, 3, ROSSI, Lavorazione(999), sb));
 				Assert.Equal(R.USRMSGTXT_WRITE_FINELAV_GIA_OK, sb.ToString());
@@ -599,11 +604,11 @@ namespace DRAROTEC.Touch.Tests
 				Assert.Equal(iLav + "|R1|T1|0.5|True", string.Join("|", LAV.I40.BadCod, LAV.I40.Ris40Id, LAV.I40.Log40Token, LAV.I40.Fattore_scalare.ToString(CultureInfo.InvariantCulture), LAV.I40.HasToken));
 				Assert.Equal("0|||0|False", string.Join("|", ORE[1].I40.i40BadCod, ORE[1].I40.Ris40Id, ORE[1].I40.Log40Token, ORE[1].I40.Fattore_scalare, ORE[1].I40.HasToken));
 
-				// Classificazione, durata (solo ore e minuti dell'orologio) e coerenza.
+				// Classificazione, durata (ore e minuti trascorsi, anche dopo la mezzanotte) e coerenza.
 				Assert.Equal("True|False|False", string.Join("|", LAV.IsOreLavorazioni, LAV.IsOreAzienda, LAV.IsOrePresenza));
 				Assert.Equal("False|True|False", string.Join("|", ORE[1].IsOreLavorazioni, ORE[1].IsOreAzienda, ORE[1].IsOrePresenza));
 				Assert.True(ORE[2].IsOrePresenza);
-				Assert.Equal(new TimeSpan(-21, -15, 0), LAV.Durata);
+				Assert.Equal(new TimeSpan(2, 45, 0), LAV.Durata);
 				Assert.Equal(TimeSpan.Zero, ORE[1].Durata);
 				Assert.True(LAV.HasTimbratureCompilateECoerenti);
 				Assert.False(ORE[2].HasTimbratureCompilateECoerenti);

@@ -22,9 +22,9 @@ namespace DRAROTEC.Data.SqlClient
             // Dividiamo gli script SQL in singole query grazie all'utilizzo di Regex che 
             // ci consente di suddividere di blocchi il codice SQL da eseguire.
             // Nello specifico, la query SQL, verrà spezzata ogni qualvolta che si andrà a trovare in essa il comando (GO).
-            Regex regex = new Regex(@"\bGO\b", RegexOptions.IgnoreCase | RegexOptions.Multiline);
-            // Splits at every whole word GO in any case, so a GO inside a string literal or
-            // identifier also splits the batch; the separator itself is dropped.
+            Regex regex = new Regex(@"^\s*GO\s*$", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            // Splits only at a line that holds GO alone, in any case, so a go inside a string
+            // literal, comment or identifier stays in its batch; the separator itself is dropped.
             string[] scriptSplitted = regex.Split(sqlScript);
 
             // One command object is reused for every batch, all on the caller's connection, which
@@ -68,12 +68,12 @@ namespace DRAROTEC.Data.SqlClient
         ///// <param name="SqlBatchFileName">The Sql command to execute</param>
         public static void ExecuteSqlBatchFile(string DataSource, string InitialCatalog, string UserID, string Password, string SqlBatchFileName)
         {
-            SqlConnection cnn = new SqlConnection();
+            using SqlConnection cnn = new SqlConnection();
             SqlConnectionStringBuilder sbConnString = new SqlConnectionStringBuilder();
             sbConnString.DataSource = DataSource;
             sbConnString.InitialCatalog = InitialCatalog;
-            // Credentials are set only when both are present; otherwise the builder has no login,
-            // and an exception from Open or the script leaves the connection open.
+            // Credentials are set only when both are present; otherwise the builder has no login.
+            // The connection is disposed also when Open or the script throws.
             if (!string.IsNullOrWhiteSpace(UserID) && !string.IsNullOrWhiteSpace(Password))
             {
                 sbConnString.UserID = UserID;

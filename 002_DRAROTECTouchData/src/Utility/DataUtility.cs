@@ -361,8 +361,9 @@ namespace DRAROTEC.Touch.Data.Utility
             }
 
             var iCntRes = 0;
+            var iCntExported = 0;
             // Always throws. The message tells apart a user cancel, a partial export and no export
-            // at all, based on the counter.
+            // at all, based on the count of photos written.
             Action<Exception> ManageException = delegate (Exception exc)
             {
                 if (exc is OperationCanceledException)
@@ -370,9 +371,7 @@ namespace DRAROTEC.Touch.Data.Utility
                     throw new ImageManagerException(Resources.USRMSGTXT_USER_CANCEL, sMethodName, string.Empty, string.Empty, null);
                 }
 
-                // The counter is raised before writing, so a failure on the first photo already
-                // counts as partial.
-                if (iCntRes > 0)
+                if (iCntExported > 0)
                 {
                     throw new ImageManagerException(Resources.USRMSGTXT_OK_FOTO_EXPORT_PARZIALE, sMethodName, string.Empty, string.Empty, exc);
                 }
@@ -410,6 +409,7 @@ namespace DRAROTEC.Touch.Data.Utility
                         {
                             ImageManager.ToFile(F.ImageSource, strFullPathFileName);
                         }
+                        iCntExported++;
                     }
                 } 
             }
