@@ -26,13 +26,12 @@ namespace DRAROTEC.Touch.Windows
             {
                 switch (CLICK_SOURCE)
                 {
-                    // The item is cast through object, so a non-Commessa item throws
-                    // InvalidCastException, which is caught below.
+                    // A non-Commessa item throws InvalidCastException, which is caught below.
                     case ListBoxItemClickSources.ButtonInsideItemContainerClick:
                         // click event of Ok button
                         // access to object of wrapping ListBoxItem container
                         // of Ok button using GetListBoxItem extension method
-                        commSel = (Commessa)(object)LISTBOX.GetListBoxItem(e.OriginalSource);
+                        commSel = (Commessa)LISTBOX.GetListBoxItem(e.OriginalSource);
                         break;
                     // No selection gives null without an exception and still produces the error
                     // message.

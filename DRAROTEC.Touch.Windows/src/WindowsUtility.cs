@@ -39,7 +39,7 @@ namespace DRAROTEC.Touch.Windows
                 frame.Continue = false;
                 return null;
             };
-            Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Render, (DispatcherOperationCallback)callback, null);
+            Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Render, callback, null);
             Dispatcher.PushFrame(frame);
         }
 
