@@ -158,14 +158,14 @@ namespace DRAROTEC.Touch.Data
 
         public int GetTimerToExec(BehaviorIDs ID)
         {
-            int sRes = 0;
+            int iRes = 0;
 
             Behavior sBeh = this.GetBehavior(ID);
             if (sBeh != null)
             {
-                sRes = sBeh.TimerToExec;
+                iRes = sBeh.TimerToExec;
             }
-            return sRes;
+            return iRes;
         }
     }
 }

@@ -854,9 +854,9 @@ namespace DRAROTEC.Touch.Data
                     // DayOfWeek counts Sunday as 0 and Monday as 1, so this is the number of days
                     // back to Monday. Example: Wednesday (3) gives 2 days back; Sunday is forced
                     // to 6 so the week still starts on the previous Monday.
-                    var iDaysToSunday = ((int)eThisDayOfWeek - 1);
-                    if (eThisDayOfWeek == DayOfWeek.Sunday) iDaysToSunday = 6;
-                    var tsLastXDaysStart = new TimeSpan(iDaysToSunday,0,0,0);
+                    var iDaysFromMonday = ((int)eThisDayOfWeek - 1);
+                    if (eThisDayOfWeek == DayOfWeek.Sunday) iDaysFromMonday = 6;
+                    var tsLastXDaysStart = new TimeSpan(iDaysFromMonday,0,0,0);
                     sbClausola.Append("pra_data_entr BETWEEN ")
                               .Append(DateTime.Now.Subtract(tsLastXDaysStart).ToHourStartSqlString())
                               .Append(" ")
@@ -939,36 +939,36 @@ namespace DRAROTEC.Touch.Data
                 else if (PeriodoDataPrevistaConsegna == PeriodoDataConsegnaTypes.EntroQuestaSettimana)
                 {
                     var eThisDayOfWeek = DateTime.Now.DayOfWeek;
-                    var iDaysToSunday = 0;
+                    var iDaysToSaturday = 0;
                     // Days forward to Saturday (6). Example: Wednesday (3) gives 3, so the range
                     // ends on Saturday at 23:59:59; on Sunday it is 0 and the range covers today
                     // only.
-                    if (eThisDayOfWeek != DayOfWeek.Sunday) iDaysToSunday = 6 - ((int)eThisDayOfWeek);
+                    if (eThisDayOfWeek != DayOfWeek.Sunday) iDaysToSaturday = 6 - ((int)eThisDayOfWeek);
                     sbClausola.Append("pra_data_prevista_cons BETWEEN ")
                               .Append(DateTime.Now.ToHourStartSqlString())
                               .Append(" ")
                               .Append("AND ")
-                              .Append(DateTime.Now.AddDays(iDaysToSunday).To23e59e59SqlString())
+                              .Append(DateTime.Now.AddDays(iDaysToSaturday).To23e59e59SqlString())
                               .Append(" ");
                     aFiltersList[++iElements] = sbClausola.ToString();
                 }
                 else if (PeriodoDataPrevistaConsegna == PeriodoDataConsegnaTypes.EntroLaProssimaSettimana)
                 {
                     var eThisDayOfWeek = DateTime.Now.DayOfWeek;
-                    var iDaysToSunday = 6;
+                    var iDaysToSaturday = 6;
                     if (eThisDayOfWeek != DayOfWeek.Sunday)
                     {
                         // Same count to Saturday plus a full week. Example: Wednesday gives 3 + 7
                         // = 10 days, the Saturday of next week; on Sunday the default of 6 also
                         // ends on the coming Saturday.
-                        iDaysToSunday = 6 - ((int) eThisDayOfWeek);
-                        iDaysToSunday += 7;
+                        iDaysToSaturday = 6 - ((int) eThisDayOfWeek);
+                        iDaysToSaturday += 7;
                     }
                     sbClausola.Append("pra_data_prevista_cons BETWEEN ")
                               .Append(DateTime.Now.ToHourStartSqlString())
                               .Append(" ")
                               .Append("AND ")
-                              .Append(DateTime.Now.AddDays(iDaysToSunday).To23e59e59SqlString())
+                              .Append(DateTime.Now.AddDays(iDaysToSaturday).To23e59e59SqlString())
                               .Append(" ");
                     aFiltersList[++iElements] = sbClausola.ToString();
                 }

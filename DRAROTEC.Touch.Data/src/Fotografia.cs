@@ -355,7 +355,7 @@ namespace DRAROTEC.Touch.Data
                 {
                     ParameterName = "@f3d_codice",
                     DbType = System.Data.DbType.String,
-                    Size = RAM_SIZE_TO_CHECK_FOR_MANAGEIMAGE,
+                    Size = 32,
                     Direction = ParameterDirection.Input,
                     Value = string.Empty
                 },
@@ -363,7 +363,7 @@ namespace DRAROTEC.Touch.Data
                 {
                     ParameterName = "@f3d_firma",
                     DbType = System.Data.DbType.String,
-                    Size = RAM_SIZE_TO_CHECK_FOR_MANAGEIMAGE,
+                    Size = 32,
                     Direction = ParameterDirection.Input,
                     Value = string.Empty
                 },
@@ -573,7 +573,7 @@ namespace DRAROTEC.Touch.Data
 				{
                     ParameterName = "@f3d_codice",
                     DbType = System.Data.DbType.String,
-                    Size = RAM_SIZE_TO_CHECK_FOR_MANAGEIMAGE,
+                    Size = 32,
                     Direction = ParameterDirection.Input,
                     Value = string.Empty
 				},
@@ -581,7 +581,7 @@ namespace DRAROTEC.Touch.Data
 				{
                     ParameterName = "@f3d_firma",
                     DbType = System.Data.DbType.String,
-                    Size = RAM_SIZE_TO_CHECK_FOR_MANAGEIMAGE,
+                    Size = 32,
                     Direction = ParameterDirection.Input,
                     Value = string.Empty
 				},

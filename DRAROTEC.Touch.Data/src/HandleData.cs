@@ -17,7 +17,7 @@ namespace DRAROTEC.Touch.Data
 
     public partial class HandleData : INotifyPropertyChanged
     {
-        #region VOCI_ORDINI_RIC1
+        #region VOCI_ORDINI_RIC
         /// <summary>
         /// Replaces the job's spare-part order lines with those on any order line whose document
         /// type, number and date match a document of this job.
@@ -96,7 +96,7 @@ namespace DRAROTEC.Touch.Data
 
             return bResult;
         }
-        #endregion VOCI_ORDINI_RIC1
+        #endregion VOCI_ORDINI_RIC
 
         #region HEADER_HISTORY
         /// <summary>
@@ -271,7 +271,7 @@ namespace DRAROTEC.Touch.Data
         /// </summary>
         public bool AlmenoUnTerminaleInModalitaEsterna()
         {
-            bool iResult = false;
+            bool bResult = false;
 
             for (int i = 0; i < Terminali.Count; i++)
             {
@@ -279,11 +279,11 @@ namespace DRAROTEC.Touch.Data
                     break;
                 if (Terminali[i].IsModalitaOperativaEsterna)
                 {
-                    iResult = true;
+                    bResult = true;
                     break;
                 }
             }
-            return iResult;
+            return bResult;
         }
         /// <summary>
         /// Controlla se l'id passato è associato a un terminale

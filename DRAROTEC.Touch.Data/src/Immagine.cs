@@ -179,16 +179,16 @@ namespace DRAROTEC.Touch.Data
             this.PraCod = DATAREADER.GetColumnValue<string>("pra_cod", null);
             try
             {
-                int iDataSize;
+                int iOrdinal;
                 // The size column is optional: when a query does not select img_data_size, no
                 // bytes are read and the load still counts as successful.
-                if (DATAREADER.IsValidColumn("img_data_size", out iDataSize, false))
+                if (DATAREADER.IsValidColumn("img_data_size", out iOrdinal, false))
                 {
-                    int imageSize = DATAREADER.GetInt32(iDataSize);
+                    int imageSize = DATAREADER.GetInt32(iOrdinal);
                     // A size of 0 skips the allocation, so img_data keeps any earlier value rather
                     // than becoming an empty array.
                     if (imageSize > 0 
-                        && DATAREADER.IsValidColumn("img_data", out iDataSize, true))
+                        && DATAREADER.IsValidColumn("img_data", out iOrdinal, true))
                     {
                         // The buffer is sized from DATALENGTH, so the query must select
                         // img_data_size together with img_data, as GetDocImgDataLoadCmd does.
@@ -197,7 +197,7 @@ namespace DRAROTEC.Touch.Data
                         // GetBytes reads at most imageSize bytes into the buffer; if it returns 0
                         // the buffer stays allocated but no bitmap or thumbnail is built, and the
                         // method still returns true.
-                        if (DATAREADER.GetBytes(iDataSize, startIndex, this.img_data, 0, imageSize) > 0)
+                        if (DATAREADER.GetBytes(iOrdinal, startIndex, this.img_data, 0, imageSize) > 0)
                         {
                             // MemoryFailPoint checks that 32 MB can be allocated before decoding;
                             // if not it throws InsufficientMemoryException, which is caught below

@@ -62,11 +62,11 @@ namespace DRAROTEC.Touch.Data
 		public string GetEntitiesOnLockHtmlText(string sColorName = "")
 		{
 			StringBuilder sbRes = new StringBuilder();
-			string sLema = " ";
+			string sSeparatore = " ";
 			foreach (LockInfo item in this)
 			{
-				sbRes.Append(sLema + item.GetEntityLockedDescr().ToHTMLColoredLabel(sColorName));
-				sLema = ", ";
+				sbRes.Append(sSeparatore + item.GetEntityLockedDescr().ToHTMLColoredLabel(sColorName));
+				sSeparatore = ", ";
 			}
 			return sbRes.ToString();
 		}
@@ -79,11 +79,11 @@ namespace DRAROTEC.Touch.Data
 			// Distinct keeps first-seen order with exact string matching. For example, hosts A, B,
 			// A give " A, B", each one wrapped as a coloured label.
 			var distinctHosts = HostNames.Distinct();
-			string sLema = " ";
+			string sSeparatore = " ";
 			foreach (string sHost in distinctHosts)
 			{
-				sbRes.Append(sLema + sHost.ToHTMLColoredLabel(sColorName));
-				sLema = ", ";
+				sbRes.Append(sSeparatore + sHost.ToHTMLColoredLabel(sColorName));
+				sSeparatore = ", ";
 			}
 			return sbRes.ToString();
 		}
@@ -93,12 +93,12 @@ namespace DRAROTEC.Touch.Data
 			StringBuilder sbRes = new StringBuilder();
 			List<string> ProgramNames = new List<string>();
 			this.ForEach(ITEM => ProgramNames.Add(ITEM.ProgramName));
-			var distinctPage = ProgramNames.Distinct();
-			string sLema = " ";
-			foreach (string sProgram in distinctPage)
+			var distinctPrograms = ProgramNames.Distinct();
+			string sSeparatore = " ";
+			foreach (string sProgram in distinctPrograms)
 			{
-				sbRes.Append(sLema + sProgram.ToHTMLColoredLabel(sColorName));
-				sLema = ", ";
+				sbRes.Append(sSeparatore + sProgram.ToHTMLColoredLabel(sColorName));
+				sSeparatore = ", ";
 			}
 			return sbRes.ToString();
 		}
@@ -113,11 +113,11 @@ namespace DRAROTEC.Touch.Data
 			// Duplicates are removed after formatting, so locks whose formatted times match appear
 			// only once.
 			var distinctDate = CreationTimes.Distinct();
-			string sLema = " ";
+			string sSeparatore = " ";
 			foreach (string sDate in distinctDate)
 			{
-				sbRes.Append(sLema + sDate.ToHTMLColoredLabel(sColorName));
-				sLema = ", ";
+				sbRes.Append(sSeparatore + sDate.ToHTMLColoredLabel(sColorName));
+				sSeparatore = ", ";
 			}
 			return sbRes.ToString();
 		}

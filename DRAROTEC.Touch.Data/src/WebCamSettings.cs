@@ -356,9 +356,9 @@ namespace DRAROTEC.Touch.Data
 			{
 				using (Stream stream = File.Open(strInputFileName, FileMode.Open))
 				{
-					BinaryFormatter b = new BinaryFormatter();
-					b.Binder = new WebCamSettingsBinder();
-					OBJECT = (WebCamSettings)b.Deserialize(stream);
+					BinaryFormatter bformatter = new BinaryFormatter();
+					bformatter.Binder = new WebCamSettingsBinder();
+					OBJECT = (WebCamSettings)bformatter.Deserialize(stream);
 				}
 				bSuccess = true;
 			}

@@ -42,7 +42,7 @@ namespace DRAROTEC.Touch.Data.Utility
         /// </summary>
         public static string GetCorrIdSqlCmd(CorrIdSqlCmdTypes SqlCmdType, CorrAssociazioneTypes TipoAssociazione, string strTheId0ToCorr, string strTheId1ToCorr, string strTheId2ToCorr)
         {           
-            var first = new StringBuilder();
+            var sbSQLCmnd = new StringBuilder();
             var id0 = string.Empty;
             var id1 = string.Empty;
             var id2 = string.Empty;
@@ -56,11 +56,11 @@ namespace DRAROTEC.Touch.Data.Utility
             
             if (SqlCmdType == CorrIdSqlCmdTypes.Delete)
             {
-                first.Append("DELETE corr_id");
+                sbSQLCmnd.Append("DELETE corr_id");
             }
             if (SqlCmdType == CorrIdSqlCmdTypes.Select)
             {
-                first.Append("SELECT * FROM corr_id");
+                sbSQLCmnd.Append("SELECT * FROM corr_id");
             }
 
             switch (TipoAssociazione)
@@ -152,31 +152,31 @@ namespace DRAROTEC.Touch.Data.Utility
                                                                                                                     //le lavorazioni di tipo standard-comm (che non sono + commesse)
                                                                                                                     // rese "chiuse", ma ancora presenti nel ts36!!! 
             {
-                first.Append(" INNER JOIN documenti ON corr_id.corr_id2 = documenti.doc_cod");
-                first.Append(" INNER JOIN pratiche ON documenti.pra_cod = pratiche.pra_cod");
-                first.Append(" WHERE pra_stato_lavorazione LIKE '%in corso%'");
-                first.Append(" AND doc_tipo = ").Append(Convert.ToByte(DocTypes.Consuntivo)).Append(" AND");
+                sbSQLCmnd.Append(" INNER JOIN documenti ON corr_id.corr_id2 = documenti.doc_cod");
+                sbSQLCmnd.Append(" INNER JOIN pratiche ON documenti.pra_cod = pratiche.pra_cod");
+                sbSQLCmnd.Append(" WHERE pra_stato_lavorazione LIKE '%in corso%'");
+                sbSQLCmnd.Append(" AND doc_tipo = ").Append(Convert.ToByte(DocTypes.Consuntivo)).Append(" AND");
             }
             else
             {
-                first.Append(" WHERE");
+                sbSQLCmnd.Append(" WHERE");
             }
 
             // This is the first condition after WHERE, or after the trailing AND of the join
             // branch, so it must stay unconditional.
-            first.Append(" corr_type = ").Append(byCorrType.ToString());
+            sbSQLCmnd.Append(" corr_type = ").Append(byCorrType.ToString());
 
             if (byCorrTypeId0 > 0)
             {
-                first.Append(" AND corr_type_id0 = ").Append(byCorrTypeId0.ToString());
+                sbSQLCmnd.Append(" AND corr_type_id0 = ").Append(byCorrTypeId0.ToString());
             }
             if (byCorrTypeId1 > 0)
             {
-                first.Append(" AND corr_type_id1 = ").Append(byCorrTypeId1.ToString());
+                sbSQLCmnd.Append(" AND corr_type_id1 = ").Append(byCorrTypeId1.ToString());
             }
             if (byCorrTypeId2 > 0)
             {
-                first.Append(" AND corr_type_id2 = ").Append(byCorrTypeId2.ToString());
+                sbSQLCmnd.Append(" AND corr_type_id2 = ").Append(byCorrTypeId2.ToString());
             }
 
             // A null id passed for a used slot throws here; an empty id simply skips its filter.
@@ -184,19 +184,19 @@ namespace DRAROTEC.Touch.Data.Utility
             {
                 // Single quotes are doubled so that an id containing an apostrophe still forms a
                 // valid SQL literal.
-                first.Append(" AND corr_id0 = '").Append(id0.Replace("'", "''")).Append("'");
+                sbSQLCmnd.Append(" AND corr_id0 = '").Append(id0.Replace("'", "''")).Append("'");
             }
             if (id1.Length > 0)
             {
-                first.Append(" AND corr_id1 = '").Append(id1.Replace("'", "''")).Append("'");
+                sbSQLCmnd.Append(" AND corr_id1 = '").Append(id1.Replace("'", "''")).Append("'");
             }
             if (id2.Length > 0)
             {
-                first.Append(" AND corr_id2 = '").Append(id2.Replace("'", "''")).Append("'");
+                sbSQLCmnd.Append(" AND corr_id2 = '").Append(id2.Replace("'", "''")).Append("'");
             }
 
             return
-                (first.ToString());
+                (sbSQLCmnd.ToString());
         }   
 
         /// <summary>
@@ -227,7 +227,7 @@ namespace DRAROTEC.Touch.Data.Utility
         /// </summary>
         public static bool RegistraFineLavoroExport(string strFullPathFileName, byte byIdTerminale, int iOpeCod, Commessa CommessaInLav, StringBuilder sbRes)
         {
-            var strCausale = "21"; //Fine Lavoro
+            var strCausale = Convert.ToByte(CausaleTimbratura.FineLavoro).ToString("D2");
             var strTimbratura = DRAROTEC.Data.DataExtensionMethods.ToIso8601BasicFormatFullString(DateTime.Now, false);
             // Six digits, left-padded with zeros. A document number above 999999 gives seven
             // digits and fails the length check in WriteSelestaRec.
