@@ -163,7 +163,7 @@ namespace DRAROTEC.Touch.Data
             return bRes;
         }
 
-        #region fase 47.4
+        #region methods - Ripresa da Pausa Lavoro
         /// <summary>
         /// Turns an open pause back into active work: internal mode registers a RipresaLavoro punch
         /// now, external mode rewrites the badge row's cause.
@@ -202,7 +202,7 @@ namespace DRAROTEC.Touch.Data
         }
         #endregion
 
-        #region fase 47.4
+        #region methods - Pause Lavoro dimenticate
         public bool ResettaTimbratureDimenticateInPausaLavoro(bool bIsModalitaOperativaEsterna, StringBuilder sbRes)
         {
             StringBuilder sbSql = new StringBuilder();
@@ -308,14 +308,12 @@ namespace DRAROTEC.Touch.Data
 
         public static string GetCountTimbratureInCorsoPerRegistrazione40Query(string sToken)
         {
-            string sCountCmd = string.Format(
+            return string.Format(
                 " \r\n\t\t\t\tSELECT COUNT(ORE.bad_cod) \r\n\t\t\t\t\t" +
                 "FROM ore_badge ORE\r\n\t\t\t\t\tINNER JOIN i40_x_ore_badge IXO\r\n\t\t\t\t\t\tON\tORE.bad_cod = IXO.bad_cod" +
                 "\r\n\t\t\t\t\tWHERE\tIXO.log40_token = {0}\r\n\t\t\t\t\t\tAND\tORE.bad_fine IS NULL",
                 sToken.ToSqlString(true)
                 );
-
-            return sCountCmd;
         }
 
         /// <summary>

@@ -23,14 +23,13 @@ namespace DRAROTEC.Touch.Data
             var strCommandEXE = "SQLCMD.exe";
 
             var dirApp = Directory.GetParent(Assembly.GetExecutingAssembly().Location);
-            var sbDirInputSQL = new StringBuilder(Path.Combine(dirApp.FullName, Resources.APPSTR_SCRIPT_EXPORT_SELESTA));
+            var strDirInputSQL = Path.Combine(dirApp.FullName, Resources.APPSTR_SCRIPT_EXPORT_SELESTA);
 
             // An empty output path falls back to the default file name in the application folder;
             // a null path throws here instead.
             if (strOutputFileFullPathName.Length == 0)
             {
-                var sbDirOutputSQL = new StringBuilder(Path.Combine(dirApp.FullName, Resources.APPSTR_SELESTA_DEF_FILENAME));
-                strOutputFileFullPathName = sbDirOutputSQL.ToString();
+                strOutputFileFullPathName = Path.Combine(dirApp.FullName, Resources.APPSTR_SELESTA_DEF_FILENAME);
             }
 
             var processStartInfo = new System.Diagnostics.ProcessStartInfo(strCommandEXE);
@@ -39,7 +38,7 @@ namespace DRAROTEC.Touch.Data
             // only the fixed-width rows; -w 36 caps the line width and -s "" removes the column
             // separator. The script and output paths are wrapped in quotes but not escaped, unlike
             // the credentials.
-            sbSqlcmdArguments.Append(" -S ").Append(QuoteArgument(strServerName)).Append(" -U ").Append(QuoteArgument(strUserID)).Append(" -P ").Append(QuoteArgument(strPassword)).Append(" -d ").Append(QuoteArgument(strDbName)).Append(" -i \"").Append(sbDirInputSQL.ToString()).Append("\"").Append(" -h-1 -W -w 36 -s \"\" -o \"").Append(strOutputFileFullPathName).Append("\"");
+            sbSqlcmdArguments.Append(" -S ").Append(QuoteArgument(strServerName)).Append(" -U ").Append(QuoteArgument(strUserID)).Append(" -P ").Append(QuoteArgument(strPassword)).Append(" -d ").Append(QuoteArgument(strDbName)).Append(" -i \"").Append(strDirInputSQL).Append("\"").Append(" -h-1 -W -w 36 -s \"\" -o \"").Append(strOutputFileFullPathName).Append("\"");
             processStartInfo.Arguments = sbSqlcmdArguments.ToString();
             processStartInfo.RedirectStandardError = true; //#### "By default, this property is false, and Error data is sent to the Stream inherited from the parent process." ####
             processStartInfo.UseShellExecute = false;   // If you don’t need to start a process using the system shell, you can increase performance by setting UseShellExecute to false.

@@ -36,8 +36,8 @@ namespace DRAROTEC.Touch.Data
             {
                 // The script is read from LoadOperai.sql beside the running assembly, so that file
                 // has to ship with it.
-                StringBuilder sbPathFile = new StringBuilder(Path.Combine(Directory.GetParent(Assembly.GetExecutingAssembly().Location).FullName, "LoadOperai.sql"));
-                if (!FileSystemUtility.LoadTextFile(sbPathFile.ToString(), sb, new StringBuilder())) sb.Clear();
+                string strPathFile = Path.Combine(Directory.GetParent(Assembly.GetExecutingAssembly().Location).FullName, "LoadOperai.sql");
+                if (!FileSystemUtility.LoadTextFile(strPathFile, sb, new StringBuilder())) sb.Clear();
             }
             return sb.ToString();
         }

@@ -25,7 +25,7 @@ namespace DRAROTEC.Touch.Data
  public class Operaio2 : TouchItemBase
  {
   #region MEMBERS
-  private string m_strOpeStatusColorString = "sc#1, 0.35, 0.35, 0.35"; // DarkGray
+  private string m_strOpeStatusColorString = ASSENTE_SCRGB_COLOR_STRING; // DarkGray
   private int    m_iCod;
   private string m_strNome;
   private string m_strPIN;

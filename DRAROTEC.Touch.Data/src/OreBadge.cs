@@ -32,7 +32,7 @@ namespace DRAROTEC.Touch.Data
 			bad_fine = null;
             // The default cause is the start of work. With no document number, IsOreAzienda is
             // true for a new entry.
-            bad_causale = bad_causale = CausaleTimbratura.InizioLavoro;
+            bad_causale = CausaleTimbratura.InizioLavoro;
 			bad_terminale = 0;
 			bad_stato = StatoTimbratura.Ricevuta;
 			// An eight-byte default, kept until GetData reads a positive row version size.

@@ -146,14 +146,14 @@ namespace DRAROTEC.Touch.Data
         /// </summary>
         private void Init()
         {
-            sns40_cod = new short?(0);
+            sns40_cod = 0;
             sns40_tipo = null;
             sns40_id = string.Empty;
             sns40_id_esterno = string.Empty;
             sns40_descr = string.Empty;
             sns40_stato = (short)StatiSensoreI40.Iniziale;
-            sns40_contatore = new decimal?(0);
-            um_cod = new short?(0);
+            sns40_contatore = 0;
+            um_cod = 0;
             ris40_cod = 0;
         }
 

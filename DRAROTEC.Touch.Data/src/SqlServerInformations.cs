@@ -95,7 +95,7 @@ namespace DRAROTEC.Touch.Data
 		public void GetData(SqlDataReader DATAREADER)
 		{
 			this.EditionId		= DATAREADER.GetColumnValue("EditionId", (long) 0);
-			this.EngineEdition	= DATAREADER.GetColumnValue("EngineEdition", (int) 0);
+			this.EngineEdition	= DATAREADER.GetColumnValue("EngineEdition", 0);
 			this.MajorVersion	= DATAREADER.GetColumnValue("ProductMajorVersion", (string) null);
 			this.MinorVersion	= DATAREADER.GetColumnValue("ProductMinorVersion", (string) null);
 			this.Version		= DATAREADER.GetColumnValue("ProductVersion", (string) null);

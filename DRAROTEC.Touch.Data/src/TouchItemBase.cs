@@ -30,7 +30,7 @@ namespace DRAROTEC.Touch.Data
 					return;
 				}
 
-				this.m_imgSource = ImageManager.CreateBitmapSource(value.ToString());
+				this.m_imgSource = ImageManager.CreateBitmapSource(value);
 			}
 		}
 

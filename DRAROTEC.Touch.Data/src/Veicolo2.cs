@@ -437,15 +437,13 @@ namespace DRAROTEC.Touch.Data
 		/// <returns>targa label and value stylished in HTML format</returns>
 		public string GetTargaHtmlText(string sInfoLabelColor, string sInfoTextColor)
 		{
-			string strRet = string.Empty;
-
 			if (Targa.Length > 0)
 				return 
 					String.Format("{0}{1}"
 					, Resources.Properties.Resources.APPLBL_TARGA.ToHTMLColoredLabel(sInfoLabelColor)
 					, Targa.ToHTMLColoredLabel(sInfoTextColor));
 
-			return strRet;
+			return string.Empty;
 		}
 
 		/// <summary>
@@ -476,7 +474,6 @@ namespace DRAROTEC.Touch.Data
 		public string GetUpdateRowCmd()
 		{
 			return
-				@"" +
 				String.Format(
 					@"
 			UPDATE veicoli SET 

@@ -40,10 +40,10 @@ namespace DRAROTEC.Touch.Data
             orepre_data = null;
             // Hours and minutes start at zero rather than null, so a new record renders zeros in
             // the insert command unless they are explicitly set to null.
-            orepre_ora_entrata = (Byte)0;
-            orepre_min_entrata = (Byte)0;
-            orepre_ora_uscita = (Byte)0;
-            orepre_min_uscita = (Byte)0;
+            orepre_ora_entrata = 0;
+            orepre_min_entrata = 0;
+            orepre_ora_uscita = 0;
+            orepre_min_uscita = 0;
             ope_key = 0;
             // The cause defaults to Lavoro; it has no property, is not loaded by GetData and is
             // not written by GetSqlInsertCmd.
@@ -134,7 +134,7 @@ namespace DRAROTEC.Touch.Data
         public bool GetData(DbDataReader DATAREADER, StringBuilder sbRes)
         {
             bool bRes = false;
-            int ord = 0;;
+            int ord = 0;
 
             try
             {
@@ -222,8 +222,8 @@ namespace DRAROTEC.Touch.Data
         {
             oreazi_prog = 0;
             oreazi_data = null;
-            oreazi_ore = (Byte)0;
-            oreazi_min = (Byte)0;
+            oreazi_ore = 0;
+            oreazi_min = 0;
             ope_key = 0;
         }
 
